@@ -1,0 +1,50 @@
+using System.Web;
+using System.Web.SessionState;
+using System.Xml.XPath;
+
+public class MinMaxXY
+{
+    double eastingMin;
+    double eastingMax;
+    double nortingMin;
+    double nortingMax;
+
+    public void Add(double easting, double norting)
+    {
+        if (eastingMin == 0)
+        {
+            this.eastingMin = easting;
+            this.eastingMax = easting;
+            this.nortingMin = norting;
+            this.nortingMax = norting;
+            return;
+        }
+        if (easting < eastingMin)
+        {
+            this.eastingMin = easting;
+        }
+
+        if (easting > eastingMax)
+        {
+            this.eastingMax = easting;
+        }
+        if (norting < nortingMin)
+        {
+            this.nortingMin = norting;
+        }
+
+        if (norting > nortingMax)
+        {
+            this.nortingMax = norting;
+        }
+    }
+    public double[] Extract(double bufferZone)
+    {
+        this.eastingMin -= bufferZone;
+        this.eastingMax += bufferZone;
+        this.nortingMin -= bufferZone;
+        this.nortingMax += bufferZone;
+        double[] bboxTemp = { this.eastingMin, this.eastingMax, this.nortingMin, this.nortingMax };
+        return bboxTemp;
+    }
+}
