@@ -276,7 +276,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
         string allSql = string.Concat(sql);
         DataSet dataSet = GetMultipleDataFromService(sql, GetMd5Hash(allSql));
         reportEx = null;
-        return validateReport.IsReportValid_Address(dataSet, ref reportEx);
+        return validateReport.IsReportValid_Address(dataSet, out reportEx);
     }
     
     /// <summary>

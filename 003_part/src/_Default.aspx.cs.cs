@@ -12,9 +12,9 @@ using System.Text;
 public partial class _Default : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
 	private bool useWsSubstitude;
-	private WebReference.Service_PrireVexWse webService = new WebReference.Service_PrireVexWse();
+	private WebReference.Service_GeoEnvironWse webService = new WebReference.Service_GeoEnvironWse();
 	private WsGESubstitute.Service_Substitute wsSubstitute = new WsGESubstitute.Service_Substitute();
-	private static string secret = "SHARED_SECRET_PLACEHOLDER";
+	private static string secret = "YOUR_SHARED_SECRET";
 
 	private static string GetMd5Hash(string input)
 	{

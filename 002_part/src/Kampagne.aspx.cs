@@ -12,7 +12,7 @@ using System.Web.Profile;
 using System.Collections;
 using System.Globalization;
 
-public partial class Rotte_start : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState, System.Web.UI.ICallbackEventHandler
+public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState, System.Web.UI.ICallbackEventHandler
 {
     #region WebService
         private WebReference.Service_GeoEnvironWse webService = new WebReference.Service_GeoEnvironWse();
