@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Data;
 using System.Data.Common;
 using System.IO;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Security.Cryptography;
 using System.Text;
@@ -151,7 +152,8 @@ namespace WsGESubstitute
         {
             DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
             builder.ConnectionString = ConnectionSettings.ConnectionString;
-            return Path.GetFileNameWithoutExtension(builder["Data Source"].ToString());
+            string dataSource = builder["Data Source"].ToString();
+            return Path.GetFileNameWithoutExtension(dataSource.Substring(dataSource.LastIndexOf('|') + 1));
         }
 
         public string GetWsVersion()
@@ -180,10 +182,14 @@ namespace WsGESubstitute
                     message.Body = bodyString;
                     message.IsBodyHtml = true;
                     SmtpClient client = new SmtpClient();
-                    if (client.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory && string.IsNullOrEmpty(client.PickupDirectoryLocation))
+                    SmtpSection settings = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                    if (settings != null && settings.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
                     {
-                        Directory.CreateDirectory(pickupFolder);
-                        client.PickupDirectoryLocation = pickupFolder;
+                        // Mono's SmtpClient does not take the delivery method from the mail settings.
+                        string folder = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                        client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
+                        client.PickupDirectoryLocation = string.IsNullOrEmpty(folder) ? pickupFolder : folder;
+                        Directory.CreateDirectory(client.PickupDirectoryLocation);
                     }
                     client.Send(message);
                 }

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="GeoEnvironStandIn.Service_GeoEnviron" %>

@@ -1,0 +1,9 @@
+<%@ Page Language="C#" %>
+<!DOCTYPE html>
+<html>
+<head><title>Rottebekæmpelse</title><link rel="stylesheet" type="text/css" href="Rotte.css" /></head>
+<body>
+    <h1>Rottebekæmpelse</h1>
+    <div class="error">Modulet Rottebekæmpelse er ikke registreret. Kontakt din systemadministrator.</div>
+</body>
+</html>

@@ -1,0 +1,10 @@
+<%@ Page Language="C#" %>
+<!DOCTYPE html>
+<html>
+<head><title>Rottebekæmpelse</title><link rel="stylesheet" type="text/css" href="Rotte.css" /></head>
+<body>
+    <h1>Rottebekæmpelse</h1>
+    <div class="error">Servicen er ikke tilgængelig i øjeblikket. Prøv venligst igen senere.</div>
+    <a href="Default.aspx">Til startsiden</a>
+</body>
+</html>
