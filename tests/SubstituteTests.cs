@@ -32,6 +32,17 @@ public class DatabaseFixture
         }
     }
 
+    /// <summary>Runs plain SQLite SQL on the database (test data).</summary>
+    public void Exec(string sql)
+    {
+        using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path.Combine(Folder, "geoenviron.db")))
+        using (SqliteCommand command = new SqliteCommand(sql, connection))
+        {
+            connection.Open();
+            command.ExecuteNonQuery();
+        }
+    }
+
     public static string Hash(string input)
     {
         byte[] data = MD5.Create().ComputeHash(Encoding.ASCII.GetBytes(input + "YOUR_SHARED_SECRET"));
