@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Rotte_start" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>Rottebekæmpelse</title>
     <link rel="stylesheet" type="text/css" href="Rotte.css" />
     <script type="text/javascript">
