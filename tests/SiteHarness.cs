@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Mono.Data.Sqlite;
@@ -174,7 +175,9 @@ public class Browser
 
     public string Post(string page, IDictionary<string, string> form)
     {
-        return Read(client.PostAsync(Url(page), new FormUrlEncodedContent(form)).Result);
+        // FormUrlEncodedContent refuses a long view state; encode the form as a browser does.
+        string body = string.Join("&", form.Select(field => WebUtility.UrlEncode(field.Key) + "=" + WebUtility.UrlEncode(field.Value)));
+        return Read(client.PostAsync(Url(page), new StringContent(body, Encoding.UTF8, "application/x-www-form-urlencoded")).Result);
     }
 
     /// <summary>Signs in behind the licence check, through _Default's own login handler.</summary>
