@@ -991,7 +991,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
             if (values[8].Length == 0) {
                 init = "NULL";
             }
-            if (values[11].Length == 0) {
+            if (values[12].Length == 0) {
                 comments = "NULL";
             }
             if (values[13].Length == 0) {
