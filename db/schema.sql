@@ -6,7 +6,9 @@
 --     SQL Server ('source' and 'SOURCE' are the same increment row).
 --   * 0/1 flags are TEXT holding '0'/'1'.
 --   * Dates are TEXT 'yyyy-MM-dd'; date-times are TEXT 'yyyy-MM-dd HH:mm:ss'
---     (the code also writes 'yyyy-MM-dd HH:mm').
+--     (the code also writes 'yyyy-MM-dd HH:mm'). The two date columns the code reads raw and
+--     cuts to their date part (desired_visit_date, note_date) are DATETIME, so that they come
+--     back as DateTime values in the site's Danish culture, as from SQL Server.
 --   * Integer keys and counts are INTEGER; decimals (kg, coordinates) are NUMERIC.
 --   * Primary keys only where obvious; no foreign keys, triggers or other indexes.
 --
@@ -225,7 +227,7 @@ CREATE TABLE ver_report (
     email                         TEXT COLLATE NOCASE,
     contact_informer              TEXT COLLATE NOCASE,
     responsible_userid            TEXT COLLATE NOCASE,
-    desired_visit_date            TEXT COLLATE NOCASE,
+    desired_visit_date            DATETIME,
     desired_visit_time            TEXT COLLATE NOCASE,
     ext_id                        TEXT COLLATE NOCASE,
     rh_Bekaempelsesudfoerende_Id  INTEGER,
@@ -297,7 +299,7 @@ CREATE TABLE ver_exam (
 
 CREATE TABLE ver_report_note (
     report_seq_no      INTEGER,
-    note_date          TEXT COLLATE NOCASE,
+    note_date          DATETIME,
     note               TEXT COLLATE NOCASE,
     note_title_seq_no  INTEGER
 );

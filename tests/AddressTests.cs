@@ -194,7 +194,7 @@ public class AddressTests
         Open(2040, "2040", "2040");
         Assert.Contains("Bromadiolon, korn", Call("GetSaveCombat:" + Join("create", "02", "1,5", "1", "3", "01", "", "Ved skuret")));
         string combat = Value("SELECT combat_seq_no FROM ver_combat WHERE insp_seq_no = 2040").ToString();
-        Assert.Equal(Join(combat, "02", "1.5", "1", "3", "01", "", "Ved skuret"), Call("GetCombat:" + combat));
+        Assert.Equal(Join(combat, "02", "1,5", "1", "3", "01", "", "Ved skuret"), Call("GetCombat:" + combat));
         Assert.Contains("Slagfælde", Call("GetSaveCombat:" + Join("update", "02", "2", "0", "", "02", "4", "")));
         Assert.Equal(Join(combat, "02", "2", "0", "", "02", "4", ""), Call("GetCombat:" + combat));
 

@@ -108,7 +108,7 @@ public class NyAdressePrintTests
 
             Assert.Equal("Hello from print", browser.Callback("Rotte_start.aspx", "GetPrint:inspec" + chosen));
             string inspec = browser.Get("Print.aspx");
-            Assert.Contains("<td>08-03-2024</td><td>TST</td><td>Rotter</td><td>Udendørs</td><td>Ja</td><td>Difenacoum, pasta</td><td>0.5 kg.</td>", inspec);
+            Assert.Contains("<td>08-03-2024</td><td>TST</td><td>Rotter</td><td>Udendørs</td><td>Ja</td><td>Difenacoum, pasta</td><td>0,5 kg.</td>", inspec);
             Assert.Contains("Bo Nabo", inspec);
             Assert.DoesNotContain("Ringede igen", inspec);
             Assert.Contains("window.print()", inspec);
