@@ -154,7 +154,7 @@
         // Enter in a search field searches; elsewhere it does not post the page
         document.onkeydown = function (e) {
             if (e.keyCode == 13 && e.target.tagName == 'INPUT') {
-                if (e.target.id.indexOf('TextBox_') == 0 && document.getElementById('div_search').contains(e.target)) GetList(orderBy);
+                if (document.getElementById('div_search').contains(e.target)) GetList(orderBy);
                 return false;
             }
         };
