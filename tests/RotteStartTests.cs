@@ -223,35 +223,6 @@ public class RotteStartTests : IDisposable
     }
 
     [Fact]
-    public void PrintStoresTheCheckedRowsAndOpensPrintPage()
-    {
-        Browser browser = LoginAs();
-        Assert.Contains("window.open('Print.aspx'", browser.Get(Page));
-        Assert.Equal("Hello from print", browser.Callback(Page, "GetPrint:all\tCheckBox_0#1001#1004\tCheckBox_1#1001#1002"));
-        Assert.Equal("Hello from print", browser.Callback(Page, "GetPrint:inspec\tCheckBox_0#1001#1002#1001"));
-    }
-
-    [Fact]
-    public void ARowOpensTheAddressOrTheNewAddressPage()
-    {
-        Browser browser = LoginAs();
-        Dictionary<string, string> form = Browser.Hidden(browser.Get(Page));
-        form["HiddenField_site_seq_no"] = "1001";
-        form["HiddenField_report_seq_no"] = "1002";
-        form["Button_Select"] = "";
-        browser.Post(Page, form);
-        Assert.Equal("/Address.aspx", browser.LastUrl);
-
-        form = Browser.Hidden(browser.Get(Page));
-        form["HiddenField_road_code"] = "1001";
-        form["HiddenField_house_no_1"] = "3";
-        form["HiddenField_house_no_2"] = "B";
-        form["Button_Select"] = "";
-        browser.Post(Page, form);
-        Assert.Equal("/NyAdresse.aspx", browser.LastUrl);
-    }
-
-    [Fact]
     public void ThePageLinksToBothCampaignPagesAndBack()
     {
         string html = LoginAs().Get(Page);

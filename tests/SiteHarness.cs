@@ -31,7 +31,7 @@ public class SiteFixture : IDisposable
         CopyDir(Path.Combine(Repo, "stubs/GeoEnviron"), Path.Combine(Root, "stubs/GeoEnviron"), "bin");
         CopyDir(Path.Combine(Repo, "db"), Path.Combine(Root, "db"), null);
         File.Copy(Path.Combine(Repo, "run.sh"), Path.Combine(Root, "run.sh"));
-        File.Copy(Path.Combine(Repo, "tests/site/TestLogin.aspx"), Path.Combine(Root, "web/TestLogin.aspx"));
+        File.Copy(Path.Combine(Repo, "tests/site/TestLogin.aspx"), Path.Combine(Root, "web/TestLogin.aspx"), true);
         string config = Path.Combine(Root, "web/Web.config");
         File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:8080", "127.0.0.1:" + Port));
         Run("bash", "run.sh", "NOBUILD=1 PORT=" + Port + " FCGI_PORT=" + FreePort());

@@ -138,10 +138,6 @@
         }
 
         function SaveQuickInspection() {
-            if (Value('qi_amount') == '') {
-                alert('Udfyld mængde.');
-                return;
-            }
             var args = [Value('TextBox_Date'), Value('TextBox_Init'), document.getElementById('qi_home').checked ? '1' : '0',
                 Value('DropDownList_InspecSiteType'), Value('DropDownList_InspecInfectType'), Value('qi_sewer'),
                 Value('DropDownList_CombatType'), Value('qi_amount'), Value('DropDownList_CombatTypeTrap'), Value('qi_traps'),

@@ -150,10 +150,6 @@
         }
 
         function SaveQuickInspection() {
-            if (Value('qi_amount') == '' || Value('DropDownList_SiteEjendomstype') == '') {
-                alert('Udfyld mængde og ejendomstype.');
-                return;
-            }
             var args = [Value('qi_date'), Value('qi_init'), document.getElementById('qi_home').checked ? '1' : '0',
                 Value('DropDownList_InspecSiteType'), Value('DropDownList_InspecInfectType'), Value('qi_sewer'),
                 Value('DropDownList_CombatType'), Value('qi_amount'), Value('DropDownList_CombatTypeTrap'), Value('qi_traps'),
