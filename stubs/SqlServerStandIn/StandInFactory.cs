@@ -26,24 +26,9 @@ namespace SqlServerStandIn
             return new StandInConnection();
         }
 
-        public override DbCommand CreateCommand()
-        {
-            return new StandInCommand();
-        }
-
         public override DbDataAdapter CreateDataAdapter()
         {
             return new StandInDataAdapter();
-        }
-
-        public override DbParameter CreateParameter()
-        {
-            return new SqliteParameter();
-        }
-
-        public override DbConnectionStringBuilder CreateConnectionStringBuilder()
-        {
-            return new DbConnectionStringBuilder();
         }
     }
 
@@ -56,15 +41,6 @@ namespace SqlServerStandIn
         static StandInConnection()
         {
             TSqlFunctions.Register();
-        }
-
-        public StandInConnection()
-        {
-        }
-
-        public StandInConnection(string connectionString)
-        {
-            ConnectionString = connectionString;
         }
 
         /// <summary>The Mono.Data.Sqlite connection the statements go to.</summary>
@@ -140,7 +116,7 @@ namespace SqlServerStandIn
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
-            return inner.BeginTransaction(isolationLevel == IsolationLevel.ReadCommitted ? IsolationLevel.ReadCommitted : IsolationLevel.Serializable);
+            return inner.BeginTransaction(IsolationLevel.Serializable);
         }
 
         protected override DbCommand CreateDbCommand()
@@ -159,7 +135,7 @@ namespace SqlServerStandIn
     }
 
     /// <summary>A SqliteCommand that takes T-SQL: CommandText is rewritten by TSqlRewriter when run.</summary>
-    public sealed class StandInCommand : DbCommand, ICloneable
+    public sealed class StandInCommand : DbCommand
     {
         private readonly SqliteCommand inner = new SqliteCommand();
         private StandInConnection connection;
@@ -244,23 +220,8 @@ namespace SqlServerStandIn
             Ready().Prepare();
         }
 
-        public object Clone()
-        {
-            StandInCommand clone = new StandInCommand { connection = connection, CommandText = commandText, CommandTimeout = CommandTimeout };
-            clone.Transaction = Transaction;
-            foreach (SqliteParameter parameter in inner.Parameters)
-            {
-                clone.inner.Parameters.Add((SqliteParameter)((ICloneable)parameter).Clone());
-            }
-            return clone;
-        }
-
         private SqliteCommand Ready()
         {
-            if (connection == null)
-            {
-                throw new InvalidOperationException("The command has no connection.");
-            }
             inner.Connection = connection.Inner;
             inner.CommandText = TSqlRewriter.Rewrite(commandText);
             return inner;
@@ -279,13 +240,5 @@ namespace SqlServerStandIn
     /// <summary>A DbDataAdapter over StandInCommand (Fill runs SelectCommand's rewritten text).</summary>
     public sealed class StandInDataAdapter : DbDataAdapter
     {
-        public StandInDataAdapter()
-        {
-        }
-
-        public StandInDataAdapter(DbCommand selectCommand)
-        {
-            SelectCommand = selectCommand;
-        }
     }
 }

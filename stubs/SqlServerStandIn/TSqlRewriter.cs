@@ -11,29 +11,27 @@ using System.Text.RegularExpressions;
 namespace SqlServerStandIn
 {
     /// <summary>
-    /// Rewrites one T-SQL batch into SQLite's dialect:
+    /// Rewrites one T-SQL statement into SQLite's dialect:
     /// TOP n becomes LIMIT n at the end of its own SELECT; ISNULL becomes IFNULL, SUBSTRING substr,
-    /// LEFT/RIGHT TSQL_LEFT/TSQL_RIGHT, GETDATE() datetime('now','localtime'); the first argument of
-    /// CONVERT, DATEADD, DATEDIFF and DATEPART becomes a string literal for the registered function;
-    /// CAST(x AS datetime) becomes CONVERT('datetime', x); string + becomes ||; qualified targets
-    /// of UPDATE ... SET lose their qualifier; [names] become "names"; the schemas dbo. and geokon.
-    /// are dropped; a function's value that is compared or sorted on gets COLLATE NOCASE; a bare
-    /// ORDER BY name that the select list has as table.name takes that column; date-time literals
-    /// get their seconds ('yyyy-MM-dd HH:mm' to 'yyyy-MM-dd HH:mm:00'); a 'yyyyMMdd' literal written
-    /// to a *_date column becomes 'yyyy-MM-dd'; the stored procedure call
+    /// RIGHT TSQL_RIGHT, GETDATE() datetime('now','localtime'); the first argument of CONVERT,
+    /// DATEADD and DATEDIFF becomes a string literal for the registered function; string + becomes ||;
+    /// qualified targets of UPDATE ... SET lose their qualifier; a function's value that is compared
+    /// or sorted on gets COLLATE NOCASE; a bare ORDER BY name that the select list has as table.name
+    /// takes that column; date-time literals get their seconds ('yyyy-MM-dd HH:mm' to
+    /// 'yyyy-MM-dd HH:mm:00'); a 'yyyyMMdd' literal that UPDATE writes to a *_date column becomes
+    /// 'yyyy-MM-dd'; the stored procedure call
     /// geokon.up_geo_ext_appl_version_current 'appl', 'version', 'registered' becomes
     /// INSERT OR REPLACE INTO geo_ext_appl_version_current.
     /// </summary>
     public static class TSqlRewriter
     {
-        private enum Kind { Space, Comment, Str, Num, Word, Quoted, Punct, Group }
+        private enum Kind { Space, Str, Num, Word, Punct, Group }
 
         private sealed class Node
         {
             public Kind Kind;
             public string Text;
             public List<Node> Children;
-            public bool Closed;
 
             public Node(Kind kind, string text)
             {
@@ -52,65 +50,28 @@ namespace SqlServerStandIn
             }
         }
 
+        // The keywords the statements use, as sent and as rewritten.
         private static readonly HashSet<string> Keywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "SELECT", "FROM", "WHERE", "AND", "OR", "NOT", "THEN", "ELSE", "WHEN", "CASE", "AS", "ON",
-            "IN", "IS", "LIKE", "GLOB", "BETWEEN", "JOIN", "INNER", "LEFT", "RIGHT", "OUTER", "CROSS",
-            "FULL", "ORDER", "GROUP", "BY", "HAVING", "SET", "VALUES", "INTO", "UNION", "ALL", "ASC",
-            "DESC", "LIMIT", "DISTINCT", "TOP", "EXISTS", "ESCAPE", "COLLATE", "UPDATE", "INSERT",
-            "DELETE", "WITH", "OFFSET", "NOCASE"
+            "IN", "IS", "LIKE", "BETWEEN", "JOIN", "INNER", "LEFT", "OUTER", "ORDER", "BY", "SET", "VALUES",
+            "INTO", "ASC", "DESC", "LIMIT", "TOP", "EXISTS", "COLLATE", "UPDATE", "INSERT", "NOCASE"
         };
 
-        private static readonly HashSet<string> TextFunctions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-        {
-            "TSQL_LEFT", "TSQL_RIGHT", "substr", "REPLACE", "UPPER", "LOWER", "LTRIM", "RTRIM", "TRIM"
-        };
-
-        private static readonly HashSet<string> DateTypes = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-        {
-            "date", "datetime", "smalldatetime", "datetime2", "time"
-        };
-
-        private static readonly Regex DateTimeLiteral = new Regex(@"^(\d{4}-\d{2}-\d{2})[ T](\d{1,2}):(\d{2})(?::(\d{2}))?$");
+        private static readonly Regex DateTimeLiteral = new Regex(@"^'(\d{4}-\d{2}-\d{2}) (\d{1,2}):(\d{2})(?::(\d{2}))?'$");
         private static readonly Regex DateColumn = new Regex(@"(^|_)date(_|$)", RegexOptions.IgnoreCase);
 
-        /// <summary>Rewrites a T-SQL batch into SQLite's dialect.</summary>
+        /// <summary>Rewrites a T-SQL statement into SQLite's dialect.</summary>
         public static string Rewrite(string tsql)
         {
-            if (string.IsNullOrEmpty(tsql))
-            {
-                return tsql;
-            }
-
             try
             {
-                return RewriteBatch(tsql);
+                return RewriteStatement(BuildTree(Tokenize(tsql)));
             }
             catch (Exception)
             {
                 return tsql; // SQLite will then say what it can't take
             }
-        }
-
-        private static string RewriteBatch(string tsql)
-        {
-            List<Node> tree = BuildTree(Tokenize(tsql));
-            StringBuilder result = new StringBuilder();
-            List<Node> statement = new List<Node>();
-            foreach (Node node in tree)
-            {
-                if (node.IsPunct(";"))
-                {
-                    result.Append(RewriteStatement(statement)).Append(';');
-                    statement = new List<Node>();
-                }
-                else
-                {
-                    statement.Add(node);
-                }
-            }
-            result.Append(RewriteStatement(statement));
-            return result.ToString();
         }
 
         private static string RewriteStatement(List<Node> seq)
@@ -127,10 +88,6 @@ namespace SqlServerStandIn
             {
                 RewriteUpdateSet(seq);
             }
-            else if (first != null && first.Is("INSERT"))
-            {
-                RewriteInsertDates(seq);
-            }
             return Write(seq);
         }
 
@@ -138,29 +95,15 @@ namespace SqlServerStandIn
         private static string RewriteProcedureCall(List<Node> seq)
         {
             List<int> sig = SigIndexes(seq);
-            int p = 0;
-            if (p < sig.Count && (seq[sig[p]].Is("EXEC") || seq[sig[p]].Is("EXECUTE")))
-            {
-                p++;
-            }
-            while (p + 2 < sig.Count && seq[sig[p]].Kind == Kind.Word && seq[sig[p + 1]].IsPunct("."))
-            {
-                p += 2;
-            }
-            if (p >= sig.Count || !seq[sig[p]].Is("up_geo_ext_appl_version_current"))
+            if (sig.Count < 3 || !seq[sig[2]].Is("up_geo_ext_appl_version_current"))
             {
                 return null;
             }
 
             List<string> args = new List<string>();
-            foreach (List<Node> arg in SplitTopLevel(seq.GetRange(sig[p] + 1, seq.Count - sig[p] - 1), ","))
+            foreach (List<Node> arg in SplitTopLevel(seq.GetRange(sig[2] + 1, seq.Count - sig[2] - 1), ","))
             {
-                string text = Write(arg).Trim();
-                args.Add(text.Length == 0 ? "NULL" : text);
-            }
-            while (args.Count < 3)
-            {
-                args.Add("NULL");
+                args.Add(Write(arg).Trim());
             }
             return "INSERT OR REPLACE INTO geo_ext_appl_version_current (appl_id, version_number, registered, changed) VALUES ("
                 + args[0] + ", " + args[1] + ", " + args[2] + ", datetime('now','localtime'))";
@@ -176,20 +119,10 @@ namespace SqlServerStandIn
                 {
                     node.Text = NormalizeDateTimeLiteral(node.Text);
                 }
-                else if (node.Kind == Kind.Word || node.Kind == Kind.Quoted)
+                else if (node.Kind == Kind.Word)
                 {
-                    // schema prefixes
-                    string bare = node.Text.Trim('"');
-                    if ((bare.Equals("dbo", StringComparison.OrdinalIgnoreCase) || bare.Equals("geokon", StringComparison.OrdinalIgnoreCase))
-                        && i + 2 < seq.Count && seq[i + 1].IsPunct(".")
-                        && (seq[i + 2].Kind == Kind.Word || seq[i + 2].Kind == Kind.Quoted))
-                    {
-                        seq.RemoveRange(i, 2);
-                        i--;
-                        continue;
-                    }
                     int g = NextSig(seq, i);
-                    if (node.Kind == Kind.Word && g > 0 && seq[g].Kind == Kind.Group && (i == 0 || !seq[i - 1].IsPunct(".")))
+                    if (g > 0 && seq[g].Kind == Kind.Group)
                     {
                         RewriteCall(node, seq[g]);
                     }
@@ -217,7 +150,7 @@ namespace SqlServerStandIn
             for (int i = 0; i < seq.Count; i++)
             {
                 Node op = seq[i];
-                if (op.Kind != Kind.Punct || !(op.Text == "=" || op.Text == "<>" || op.Text == "!=" || op.Text == "<" || op.Text == ">" || op.Text == "<=" || op.Text == ">="))
+                if (op.Kind != Kind.Punct || !(op.Text == "=" || op.Text == "<" || op.Text == ">" || op.Text == "<=" || op.Text == ">="))
                 {
                     continue;
                 }
@@ -233,8 +166,7 @@ namespace SqlServerStandIn
 
         private static void RewriteCall(Node name, Node args)
         {
-            string upper = name.Text.ToUpperInvariant();
-            switch (upper)
+            switch (name.Text.ToUpperInvariant())
             {
                 case "ISNULL":
                     name.Text = "IFNULL";
@@ -242,70 +174,32 @@ namespace SqlServerStandIn
                 case "SUBSTRING":
                     name.Text = "substr";
                     break;
-                case "LEFT":
                 case "RIGHT":
-                    name.Text = "TSQL_" + upper;
+                    name.Text = "TSQL_RIGHT";
                     break;
                 case "GETDATE":
-                case "SYSDATETIME":
                     name.Text = "datetime";
                     args.Children = new List<Node> { new Node(Kind.Str, "'now'"), new Node(Kind.Punct, ","), new Node(Kind.Str, "'localtime'") };
                     break;
-                case "GETUTCDATE":
-                    name.Text = "datetime";
-                    args.Children = new List<Node> { new Node(Kind.Str, "'now'") };
-                    break;
                 case "DATEADD":
                 case "DATEDIFF":
-                case "DATEPART":
-                case "DATENAME":
                     {
                         int first = NextSig(args.Children, -1);
-                        if (first >= 0 && args.Children[first].Kind == Kind.Word)
-                        {
-                            args.Children[first] = new Node(Kind.Str, Quote(args.Children[first].Text));
-                        }
+                        args.Children[first] = new Node(Kind.Str, "'" + args.Children[first].Text + "'");
                         break;
                     }
                 case "CONVERT":
-                case "TRY_CONVERT":
                     {
-                        name.Text = "CONVERT";
-                        List<List<Node>> parts = SplitTopLevel(args.Children, ",");
-                        if (parts.Count >= 2)
-                        {
-                            int typeLength = parts[0].Count;
-                            args.Children.RemoveRange(0, typeLength);
-                            args.Children.Insert(0, new Node(Kind.Str, Quote(Write(parts[0]).Trim())));
-                        }
-                        break;
-                    }
-                case "CAST":
-                    {
-                        // CAST(x AS datetime) -> CONVERT('datetime', x): SQLite would make a number of it
-                        List<Node> children = args.Children;
-                        for (int i = children.Count - 1; i >= 0; i--)
-                        {
-                            if (children[i].Is("AS"))
-                            {
-                                int t = NextSig(children, i);
-                                if (t > 0 && children[t].Kind == Kind.Word && DateTypes.Contains(children[t].Text))
-                                {
-                                    string type = Write(children.GetRange(t, children.Count - t)).Trim();
-                                    List<Node> expression = children.GetRange(0, i);
-                                    name.Text = "CONVERT";
-                                    args.Children = new List<Node> { new Node(Kind.Str, Quote(type)), new Node(Kind.Punct, ","), new Node(Kind.Space, " ") };
-                                    args.Children.AddRange(expression);
-                                }
-                                break;
-                            }
-                        }
+                        int comma = args.Children.FindIndex(n => n.IsPunct(","));
+                        string type = Write(args.Children.GetRange(0, comma)).Trim();
+                        args.Children.RemoveRange(0, comma);
+                        args.Children.Insert(0, new Node(Kind.Str, "'" + type + "'"));
                         break;
                     }
             }
         }
 
-        // SELECT [DISTINCT] TOP n ... -> SELECT [DISTINCT] ... LIMIT n, at the end of this level
+        // SELECT TOP n ... -> SELECT ... LIMIT n, at the end of this level
         private static void RewriteTop(List<Node> seq)
         {
             for (int i = 0; i < seq.Count; i++)
@@ -315,41 +209,16 @@ namespace SqlServerStandIn
                     continue;
                 }
                 int t = NextSig(seq, i);
-                if (t > 0 && (seq[t].Is("DISTINCT") || seq[t].Is("ALL")))
-                {
-                    t = NextSig(seq, t);
-                }
                 if (t < 0 || !seq[t].Is("TOP"))
                 {
                     return;
                 }
                 int n = NextSig(seq, t);
-                if (n < 0)
-                {
-                    return;
-                }
-                string count;
-                if (seq[n].Kind == Kind.Num)
-                {
-                    count = seq[n].Text;
-                }
-                else if (seq[n].Kind == Kind.Group)
-                {
-                    count = Write(seq[n].Children).Trim();
-                }
-                else
-                {
-                    return;
-                }
-                int end = n + 1;
-                while (end < seq.Count && (seq[end].Kind == Kind.Space || seq[end].Kind == Kind.Comment))
-                {
-                    end++;
-                }
-                seq.RemoveRange(t, end - t);
+                string count = seq[n].Text;
+                seq.RemoveRange(t, NextSig(seq, n) - t);
 
                 int last = seq.Count - 1;
-                while (last >= 0 && (seq[last].Kind == Kind.Space || seq[last].Kind == Kind.Comment))
+                while (last >= 0 && seq[last].Kind == Kind.Space)
                 {
                     last--;
                 }
@@ -366,7 +235,7 @@ namespace SqlServerStandIn
             Node previous = null;
             foreach (Node node in seq)
             {
-                if (node.Kind == Kind.Space || node.Kind == Kind.Comment)
+                if (node.Kind == Kind.Space)
                 {
                     continue;
                 }
@@ -379,7 +248,7 @@ namespace SqlServerStandIn
                 }
                 else if (IsOperand(node) || node.IsPunct("."))
                 {
-                    hasString |= node.Kind == Kind.Str || (node.Kind == Kind.Group && previous != null && ReturnsText(previous, node));
+                    hasString |= node.Kind == Kind.Str;
                 }
                 else
                 {
@@ -403,32 +272,16 @@ namespace SqlServerStandIn
             hasString = false;
         }
 
-        // A call of a function that gives text: TSQL_RIGHT(...), CONVERT('varchar(7)', ...), ...
-        private static bool ReturnsText(Node name, Node args)
-        {
-            if (name.Kind != Kind.Word)
-            {
-                return false;
-            }
-            if (name.Is("CONVERT"))
-            {
-                Node type = FirstSig(args.Children);
-                return type != null && type.Kind == Kind.Str && Regex.IsMatch(type.Text, @"^'n?(var)?char", RegexOptions.IgnoreCase);
-            }
-            return TextFunctions.Contains(name.Text);
-        }
-
         private static bool IsOperand(Node node)
         {
             switch (node.Kind)
             {
                 case Kind.Str:
                 case Kind.Num:
-                case Kind.Quoted:
                 case Kind.Group:
                     return true;
                 case Kind.Word:
-                    return !Keywords.Contains(node.Text) || node.Is("END");
+                    return !Keywords.Contains(node.Text);
                 default:
                     return false;
             }
@@ -437,90 +290,23 @@ namespace SqlServerStandIn
         // UPDATE t SET t.a = 1, t.b = '20260131' -> UPDATE t SET a = 1, b = '2026-01-31' (for *_date columns)
         private static void RewriteUpdateSet(List<Node> seq)
         {
-            int set = -1;
-            for (int i = 0; i < seq.Count; i++)
+            int set = seq.FindIndex(n => n.Is("SET"));
+            int end = seq.FindIndex(set, n => n.Is("WHERE"));
+            if (end < 0)
             {
-                if (seq[i].Is("SET"))
-                {
-                    set = i;
-                    break;
-                }
-            }
-            if (set < 0)
-            {
-                return;
-            }
-            int end = seq.Count;
-            for (int i = set + 1; i < seq.Count; i++)
-            {
-                if (seq[i].Is("WHERE") || seq[i].Is("FROM") || seq[i].Is("OUTPUT") || seq[i].Is("OPTION"))
-                {
-                    end = i;
-                    break;
-                }
+                end = seq.Count;
             }
 
-            List<Node> assignments = seq.GetRange(set + 1, end - set - 1);
-            foreach (List<Node> assignment in SplitTopLevel(assignments, ","))
+            foreach (List<Node> assignment in SplitTopLevel(seq.GetRange(set + 1, end - set - 1), ","))
             {
                 int equals = assignment.FindIndex(n => n.IsPunct("="));
-                if (equals < 0)
+                List<Node> target = assignment.GetRange(0, equals).FindAll(n => n.Kind != Kind.Space);
+                if (target.Count == 3)
                 {
-                    continue;
-                }
-                List<Node> target = assignment.GetRange(0, equals).FindAll(n => n.Kind != Kind.Space && n.Kind != Kind.Comment);
-                if (target.Count == 0)
-                {
-                    continue;
-                }
-                if (target.Count >= 3 && target[target.Count - 2].IsPunct("."))
-                {
-                    for (int k = 0; k < target.Count - 1; k++)
-                    {
-                        target[k].Text = "";
-                    }
+                    target[0].Text = "";
+                    target[1].Text = "";
                 }
                 NormalizeDateValue(target[target.Count - 1].Text, assignment.GetRange(equals + 1, assignment.Count - equals - 1));
-            }
-        }
-
-        // INSERT INTO t (a_date, ...) VALUES ('20260131', ...) | SELECT '20260131', ...
-        private static void RewriteInsertDates(List<Node> seq)
-        {
-            int columns = seq.FindIndex(n => n.Kind == Kind.Group);
-            if (columns < 0)
-            {
-                return;
-            }
-            int next = NextSig(seq, columns);
-            if (next < 0)
-            {
-                return;
-            }
-            List<List<Node>> values;
-            if (seq[next].Is("VALUES"))
-            {
-                int group = NextSig(seq, next);
-                if (group < 0 || seq[group].Kind != Kind.Group)
-                {
-                    return;
-                }
-                values = SplitTopLevel(seq[group].Children, ",");
-            }
-            else if (seq[next].Is("SELECT"))
-            {
-                int end = seq.FindIndex(next, n => n.Is("FROM") || n.Is("WHERE") || n.Is("ORDER") || n.Is("LIMIT"));
-                values = SplitTopLevel(seq.GetRange(next + 1, (end < 0 ? seq.Count : end) - next - 1), ",");
-            }
-            else
-            {
-                return;
-            }
-
-            List<List<Node>> names = SplitTopLevel(seq[columns].Children, ",");
-            for (int i = 0; i < names.Count && i < values.Count; i++)
-            {
-                NormalizeDateValue(Write(names[i]).Trim(), values[i]);
             }
         }
 
@@ -530,7 +316,7 @@ namespace SqlServerStandIn
             {
                 return;
             }
-            List<Node> sig = value.FindAll(n => n.Kind != Kind.Space && n.Kind != Kind.Comment);
+            List<Node> sig = value.FindAll(n => n.Kind != Kind.Space);
             if (sig.Count != 1 || sig[0].Kind != Kind.Str)
             {
                 return;
@@ -545,11 +331,7 @@ namespace SqlServerStandIn
 
         private static string NormalizeDateTimeLiteral(string literal)
         {
-            if (literal.Length < 12 || literal.Length > 23)
-            {
-                return literal;
-            }
-            Match m = DateTimeLiteral.Match(literal.Substring(1, literal.Length - 2));
+            Match m = DateTimeLiteral.Match(literal);
             if (!m.Success)
             {
                 return literal;
@@ -568,32 +350,20 @@ namespace SqlServerStandIn
                 return;
             }
             int from = seq.FindIndex(select, n => n.Is("FROM"));
-            int orderBy = -1;
-            for (int i = seq.Count - 1; i > select; i--)
-            {
-                if (seq[i].Is("ORDER"))
-                {
-                    orderBy = i;
-                    break;
-                }
-            }
+            int orderBy = seq.FindLastIndex(n => n.Is("ORDER"));
             if (from < 0 || orderBy < from)
             {
                 return;
             }
             int by = NextSig(seq, orderBy);
-            if (by < 0 || !seq[by].Is("BY"))
-            {
-                return;
-            }
 
             HashSet<string> aliases = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             Dictionary<string, string> qualified = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             foreach (List<Node> item in SplitTopLevel(seq.GetRange(select + 1, from - select - 1), ","))
             {
-                List<Node> sig = item.FindAll(n => n.Kind != Kind.Space && n.Kind != Kind.Comment);
+                List<Node> sig = item.FindAll(n => n.Kind != Kind.Space);
                 if (sig.Count >= 2 && sig[sig.Count - 1].Kind == Kind.Word && !Keywords.Contains(sig[sig.Count - 1].Text)
-                    && (sig[sig.Count - 2].Is("AS") || (IsOperand(sig[sig.Count - 2]) && !sig[sig.Count - 2].IsPunct("."))))
+                    && (sig[sig.Count - 2].Is("AS") || IsOperand(sig[sig.Count - 2])))
                 {
                     aliases.Add(sig[sig.Count - 1].Text);
                 }
@@ -608,7 +378,7 @@ namespace SqlServerStandIn
             List<Node> terms = seq.GetRange(by + 1, (limit < 0 ? seq.Count : limit) - by - 1);
             foreach (List<Node> term in SplitTopLevel(terms, ","))
             {
-                List<Node> sig = term.FindAll(n => n.Kind != Kind.Space && n.Kind != Kind.Comment);
+                List<Node> sig = term.FindAll(n => n.Kind != Kind.Space);
                 if (sig.Count >= 2 && sig.Count <= 3 && sig[0].Kind == Kind.Word && !Keywords.Contains(sig[0].Text) && sig[1].Kind == Kind.Group
                     && (sig.Count == 2 || sig[2].Is("ASC") || sig[2].Is("DESC")))
                 {
@@ -618,9 +388,7 @@ namespace SqlServerStandIn
                     continue;
                 }
                 string column;
-                if (sig.Count >= 1 && sig.Count <= 2 && sig[0].Kind == Kind.Word && !Keywords.Contains(sig[0].Text)
-                    && (sig.Count == 1 || sig[1].Is("ASC") || sig[1].Is("DESC"))
-                    && !aliases.Contains(sig[0].Text) && qualified.TryGetValue(sig[0].Text, out column))
+                if (sig.Count == 1 && sig[0].Kind == Kind.Word && !aliases.Contains(sig[0].Text) && qualified.TryGetValue(sig[0].Text, out column))
                 {
                     sig[0].Text = column;
                 }
@@ -657,7 +425,7 @@ namespace SqlServerStandIn
         {
             for (int i = from + 1; i < seq.Count; i++)
             {
-                if (seq[i].Kind != Kind.Space && seq[i].Kind != Kind.Comment)
+                if (seq[i].Kind != Kind.Space)
                 {
                     return i;
                 }
@@ -669,7 +437,7 @@ namespace SqlServerStandIn
         {
             for (int i = from - 1; i >= 0; i--)
             {
-                if (seq[i].Kind != Kind.Space && seq[i].Kind != Kind.Comment)
+                if (seq[i].Kind != Kind.Space)
                 {
                     return i;
                 }
@@ -682,17 +450,12 @@ namespace SqlServerStandIn
             List<int> result = new List<int>();
             for (int i = 0; i < seq.Count; i++)
             {
-                if (seq[i].Kind != Kind.Space && seq[i].Kind != Kind.Comment)
+                if (seq[i].Kind != Kind.Space)
                 {
                     result.Add(i);
                 }
             }
             return result;
-        }
-
-        private static string Quote(string text)
-        {
-            return "'" + text.Replace("'", "''") + "'";
         }
 
         private static string Write(List<Node> seq)
@@ -710,10 +473,7 @@ namespace SqlServerStandIn
                 {
                     sb.Append('(');
                     Write(node.Children, sb);
-                    if (node.Closed)
-                    {
-                        sb.Append(')');
-                    }
+                    sb.Append(')');
                 }
                 else
                 {
@@ -726,7 +486,6 @@ namespace SqlServerStandIn
         {
             List<Node> root = new List<Node>();
             Stack<List<Node>> open = new Stack<List<Node>>();
-            Stack<Node> groups = new Stack<Node>();
             List<Node> current = root;
             foreach (Node token in tokens)
             {
@@ -735,12 +494,10 @@ namespace SqlServerStandIn
                     Node group = new Node(Kind.Group, null) { Children = new List<Node>() };
                     current.Add(group);
                     open.Push(current);
-                    groups.Push(group);
                     current = group.Children;
                 }
-                else if (token.IsPunct(")") && groups.Count > 0)
+                else if (token.IsPunct(")"))
                 {
-                    groups.Pop().Closed = true;
                     current = open.Pop();
                 }
                 else
@@ -764,24 +521,8 @@ namespace SqlServerStandIn
                     while (i < s.Length && char.IsWhiteSpace(s[i])) i++;
                     tokens.Add(new Node(Kind.Space, s.Substring(start, i - start)));
                 }
-                else if (c == '-' && i + 1 < s.Length && s[i + 1] == '-')
+                else if (c == '\'')
                 {
-                    while (i < s.Length && s[i] != '\n') i++;
-                    tokens.Add(new Node(Kind.Comment, s.Substring(start, i - start)));
-                }
-                else if (c == '/' && i + 1 < s.Length && s[i + 1] == '*')
-                {
-                    int close = s.IndexOf("*/", i + 2, StringComparison.Ordinal);
-                    i = close < 0 ? s.Length : close + 2;
-                    tokens.Add(new Node(Kind.Comment, s.Substring(start, i - start)));
-                }
-                else if (c == '\'' || ((c == 'N' || c == 'n') && i + 1 < s.Length && s[i + 1] == '\''))
-                {
-                    if (c != '\'')
-                    {
-                        i++;
-                        start = i;
-                    }
                     i++;
                     while (i < s.Length)
                     {
@@ -799,33 +540,20 @@ namespace SqlServerStandIn
                     }
                     tokens.Add(new Node(Kind.Str, s.Substring(start, i - start)));
                 }
-                else if (char.IsDigit(c) || (c == '.' && i + 1 < s.Length && char.IsDigit(s[i + 1])))
+                else if (char.IsDigit(c))
                 {
                     while (i < s.Length && (char.IsDigit(s[i]) || s[i] == '.')) i++;
-                    if (i < s.Length && (s[i] == 'e' || s[i] == 'E') && i + 1 < s.Length && (char.IsDigit(s[i + 1]) || s[i + 1] == '-' || s[i + 1] == '+'))
-                    {
-                        i += 2;
-                        while (i < s.Length && char.IsDigit(s[i])) i++;
-                    }
                     tokens.Add(new Node(Kind.Num, s.Substring(start, i - start)));
                 }
-                else if (char.IsLetter(c) || c == '_' || c == '@' || c == '#')
+                else if (char.IsLetter(c))
                 {
-                    while (i < s.Length && (char.IsLetterOrDigit(s[i]) || s[i] == '_' || s[i] == '@' || s[i] == '#' || s[i] == '$')) i++;
+                    while (i < s.Length && (char.IsLetterOrDigit(s[i]) || s[i] == '_')) i++;
                     tokens.Add(new Node(Kind.Word, s.Substring(start, i - start)));
-                }
-                else if (c == '[' || c == '"' || c == '`')
-                {
-                    char close = c == '[' ? ']' : c;
-                    int end = s.IndexOf(close, i + 1);
-                    i = end < 0 ? s.Length : end + 1;
-                    string name = s.Substring(start + 1, Math.Max(0, i - start - 2));
-                    tokens.Add(new Node(Kind.Quoted, "\"" + name.Replace("\"", "\"\"") + "\""));
                 }
                 else
                 {
                     string two = i + 1 < s.Length ? s.Substring(i, 2) : "";
-                    if (two == "<>" || two == "<=" || two == ">=" || two == "!=" || two == "||" || two == "==")
+                    if (two == "<>" || two == "<=" || two == ">=")
                     {
                         i += 2;
                         tokens.Add(new Node(Kind.Punct, two));
