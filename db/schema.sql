@@ -15,8 +15,7 @@
 -- Schema prefixes: the only name the code sends with a schema prefix is the stored
 -- procedure geokon.up_geo_ext_appl_version_current (_Default LogApplVersion). Its
 -- stand-in writes to the table geo_ext_appl_version_current below. No table or view
--- is referenced with a prefix (no dbo., no geokon.<table>). The SQL rewriter strips
--- prefixes.
+-- is referenced with a prefix (no dbo., no geokon.<table>).
 --
 -- Column sets must stay as they are where the code uses names unqualified:
 --   addr_entry has no site_type_id and no postal_codes_name (Rotte_start address list);
