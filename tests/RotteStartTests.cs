@@ -228,7 +228,7 @@ public class RotteStartTests : IDisposable
         string html = LoginAs().Get(Page);
         Assert.Contains("href=\"Kampagne.aspx\"", html);
         Assert.Contains("href=\"Kampagne2.aspx\"", html);
-        Assert.Contains("href=\"Rotte_start.aspx\"", html);
+        Assert.Contains("href=\"Default.aspx\"", html);
     }
 
     [Fact]

@@ -181,7 +181,7 @@
     <form id="form1" runat="server">
         <h1>Rottebekæmpelse</h1>
         <div id="div_progVers" runat="server"></div>
-        <p><a href="Rotte_start.aspx">Forside</a> | <a href="Kampagne.aspx">Kampagne</a> | <a href="Kampagne2.aspx">Kampagne 2</a></p>
+        <p><a href="Default.aspx">Startside</a> | <a href="Kampagne.aspx">Kampagne</a> | <a href="Kampagne2.aspx">Kampagne 2</a></p>
 
         <fieldset>
             <legend>Adresser</legend>
