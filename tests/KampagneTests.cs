@@ -200,6 +200,7 @@ public class KampagneTests : IDisposable
         Assert.Equal("4503,4502", Sites(list("2024\t0\tForår\tEngvej\t\t\t6 DESC")));
         Assert.Equal("SUCCES\t40", browser.CallbackOn(Page1, html, "GetMap:default\t100"));
 
+        Assert.Equal("eInput string was not in a correct format.", list("20x5\t0\tForår\tEngvej\t\t\t"));   // the message, no stack trace
         Assert.Equal("Intet resultat!", list("2024\t0\tForår\tIngenvej\t\t\t"));
         Assert.StartsWith("ERROR Ingen lokaliteter fremsøgt!", browser.CallbackOn(Page1, html, "GetMap:default\t100"));
         Assert.Contains("value=\"Ingenvej\"", browser.Get(Page1));   // the last list comes back with the page
@@ -242,6 +243,31 @@ public class KampagneTests : IDisposable
         Assert.Equal(1, report.Count);
         Assert.Equal(new object[] { "2024-05-03", "CD", "0", "O", "0", "01", "1.5", "02", "01" }, report[0].ItemArray);
         Assert.Equal(2, Mails("Bakkevej 3, 4990 Kampby"));
+    }
+
+    [Fact]
+    public void BothCampaignPagesNumberTheirVisitsFromOneCounter()
+    {
+        Site(4701, "Tællevej", 1);
+        Site(4702, "Tællevej", 2);
+        Site(4703, "Tællevej", 3);
+        Site(4704, "Tællevej", 4);
+        Browser browser = new Browser(site);
+        browser.Login();
+        string html1 = browser.Get(Page1);
+        site.Exec("UPDATE increment SET last_used = 6 WHERE table_name = 'rat_campaign'");
+        browser.CallbackOn(Page1, html1, "GetList:2024\t0\tForår\tTællevej\t\t\t");
+        browser.CallbackOn(Page1, html1, "GetCreateCampaign:4701\t02-05-2024\tCD\t1\t");
+        Assert.Equal(7L, site.Scalar("SELECT camp_seq_no FROM rat_campaign WHERE site_seq_no = 4701"));
+
+        site.Exec("UPDATE increment SET last_used = 16 WHERE table_name = 'rat_campaign'");
+        string html2 = browser.Get(Page2);
+        Func<string, string> call = arg => browser.CallbackOn(Page2, html2, arg);
+        call("GetList:01-10-2025\tboth\tboth\tTællevej\t\t\tAlle\t0\t");
+        call("GetCreateCampaign:4702\t15-11-2025\tKK\t1\t");
+        call("GetNewCampaignMulti:\tCheckBox_2#4703\tCheckBox_3#4704");
+        call("GetCreateCampaignMulti:16-11-2025\tMM\t1\t");
+        Assert.Equal("7,17,18,19", string.Join(",", site.Query("SELECT camp_seq_no FROM rat_campaign WHERE site_seq_no BETWEEN 4701 AND 4704 ORDER BY site_seq_no").Rows.Cast<System.Data.DataRow>().Select(r => r[0])));
     }
 
     [Fact]

@@ -144,7 +144,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
 
         private string GetSql_insert_rat_campaign(string a_site_seq_no, string a_visit_date, string a_init, string a_visit_outcome, string a_comments)
         {
-            string a_camp_seq_no = Session["source"].ToString() + GetSeqNoFromService("rat_campaign", GetMd5Hash("rat_campaign"));
+            string a_camp_seq_no = GetSeqNoFromService("rat_campaign", GetMd5Hash("rat_campaign"));
             string site_seq_no = ToSqlNumber(a_site_seq_no);
             string visit_date = "'" + EscapeSqlString(a_visit_date) + "'";
             string init = "'" + EscapeSqlString(a_init) + "'";
