@@ -10,6 +10,9 @@
 --     cuts to their date part (desired_visit_date, note_date) are DATETIME, so that they come
 --     back as DateTime values in the site's Danish culture, as from SQL Server.
 --   * Integer keys and counts are INTEGER; decimals (kg, coordinates) are NUMERIC.
+--   * The CHECKs on the dates, times, amounts and counts that users type stand for SQL Server's
+--     conversion errors: a date or time that does not exist, or a number column given text
+--     that is no number, makes the statement fail, as it would there.
 --   * Primary keys only where obvious; no foreign keys, triggers or other indexes.
 --
 -- Schema prefixes: the only name the code sends with a schema prefix is the stored
@@ -211,8 +214,8 @@ CREATE TABLE ver_report (
     house_no_1                    INTEGER,
     house_no_2                    TEXT COLLATE NOCASE,
     road_code                     TEXT COLLATE NOCASE,
-    report_date                   TEXT COLLATE NOCASE,
-    report_time                   TEXT COLLATE NOCASE,
+    report_date                   TEXT COLLATE NOCASE CHECK (substr(datetime(julianday(report_date)), 1, length(report_date)) IS report_date),
+    report_time                   TEXT COLLATE NOCASE CHECK (substr(datetime(julianday(report_time)), 1, length(report_time)) IS report_time),
     init                          TEXT COLLATE NOCASE,
     name_type                     TEXT COLLATE NOCASE,
     closed                        TEXT COLLATE NOCASE,
@@ -226,7 +229,7 @@ CREATE TABLE ver_report (
     email                         TEXT COLLATE NOCASE,
     contact_informer              TEXT COLLATE NOCASE,
     responsible_userid            TEXT COLLATE NOCASE,
-    desired_visit_date            DATETIME,
+    desired_visit_date            DATETIME CHECK (substr(datetime(julianday(desired_visit_date)), 1, length(desired_visit_date)) IS desired_visit_date),
     desired_visit_time            TEXT COLLATE NOCASE,
     ext_id                        TEXT COLLATE NOCASE,
     rh_Bekaempelsesudfoerende_Id  INTEGER,
@@ -241,8 +244,8 @@ CREATE TABLE ver_report (
 CREATE TABLE ver_inspec (
     insp_seq_no                   INTEGER PRIMARY KEY,
     report_seq_no                 INTEGER,
-    inspec_date                   TEXT COLLATE NOCASE,
-    inspec_time                   TEXT COLLATE NOCASE,
+    inspec_date                   TEXT COLLATE NOCASE CHECK (substr(datetime(julianday(inspec_date)), 1, length(inspec_date)) IS inspec_date),
+    inspec_time                   TEXT COLLATE NOCASE CHECK (substr(datetime(julianday(inspec_time)), 1, length(inspec_time)) IS inspec_time),
     executed                      TEXT COLLATE NOCASE,
     nobody_home                   TEXT COLLATE NOCASE,
     type_id                       TEXT COLLATE NOCASE,
@@ -274,11 +277,11 @@ CREATE TABLE ver_combat (
     combat_seq_no   INTEGER PRIMARY KEY,
     insp_seq_no     INTEGER,
     combat_type_id  TEXT COLLATE NOCASE,
-    amount          NUMERIC,
+    amount          NUMERIC CHECK (typeof(amount) <> 'text'),
     depot           TEXT COLLATE NOCASE,
-    no_of_depot     INTEGER,
+    no_of_depot     INTEGER CHECK (typeof(no_of_depot) <> 'text'),
     type_trap       TEXT COLLATE NOCASE,
-    no_traps_set    INTEGER,
+    no_traps_set    INTEGER CHECK (typeof(no_traps_set) <> 'text'),
     comments        TEXT COLLATE NOCASE,
     created         TEXT COLLATE NOCASE,
     created_by      TEXT COLLATE NOCASE,
@@ -298,7 +301,7 @@ CREATE TABLE ver_exam (
 
 CREATE TABLE ver_report_note (
     report_seq_no      INTEGER,
-    note_date          DATETIME,
+    note_date          DATETIME CHECK (substr(datetime(julianday(note_date)), 1, length(note_date)) IS note_date),
     note               TEXT COLLATE NOCASE,
     note_title_seq_no  INTEGER
 );
@@ -408,7 +411,7 @@ CREATE TABLE rh_Bekaempelsestype (
 CREATE TABLE rat_campaign (
     camp_seq_no    INTEGER PRIMARY KEY,
     site_seq_no    INTEGER,
-    visit_date     TEXT COLLATE NOCASE,
+    visit_date     TEXT COLLATE NOCASE CHECK (substr(datetime(julianday(visit_date)), 1, length(visit_date)) IS visit_date),
     init           TEXT COLLATE NOCASE,
     visit_outcome  TEXT COLLATE NOCASE,
     comments       TEXT COLLATE NOCASE,

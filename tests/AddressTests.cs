@@ -135,8 +135,13 @@ public class AddressTests
     {
         Site(2020);
         Open(2020, "", "");
-        Func<string, string, string> save = (how, closed) => Call("GetSaveReport:"
-            + Join(how, Today, "10:15", "test", "n", closed, "01", "02", "Rotter på grunden", "Grethe Nabo", "11223344", "", "g@example.dk", "1", "test", "15-01-2025", "01"));
+        Func<string, string, string, string> saveOn = (date, how, closed) => Call("GetSaveReport:"
+            + Join(how, date, "10:15", "test", "n", closed, "01", "02", "Rotter på grunden", "Grethe Nabo", "11223344", "", "g@example.dk", "1", "test", "15-01-2025", "01"));
+        Func<string, string, string> save = (how, closed) => saveOn(Today, how, closed);
+
+        // A date that does not exist is refused by the database, as by SQL Server.
+        Assert.Equal("ERROR: Unable to create/update report!", saveOn("31-02-2026", "create", "0"));
+        Assert.Equal(0L, site.Scalar("SELECT COUNT(*) FROM ver_report WHERE site_seq_no = 2020"));
 
         Assert.StartsWith("INFORMATION:\nDu forsøger at oprette en anmeldelse og afslutte den samtidigt.", save("create", "1"));
         string[] f = save("create", "0").Split('\t');
@@ -196,6 +201,7 @@ public class AddressTests
         string combat = Value("SELECT combat_seq_no FROM ver_combat WHERE insp_seq_no = 2040").ToString();
         Assert.Equal(Join(combat, "02", "1,5", "1", "3", "01", "", "Ved skuret"), Call("GetCombat:" + combat));
         Assert.Contains("Slagfælde", Call("GetSaveCombat:" + Join("update", "02", "2", "0", "", "02", "4", "")));
+        Assert.Equal("ERROR: Unable to create/update inspec!", Call("GetSaveCombat:" + Join("update", "02", "to kilo", "0", "", "02", "4", "")));
         Assert.Equal(Join(combat, "02", "2", "0", "", "02", "4", ""), Call("GetCombat:" + combat));
 
         Assert.Contains("Røgprøve", Call("GetSaveExam:" + Join("create", "01")));

@@ -82,12 +82,12 @@ public class NyAdressePrintTests
             + "VALUES (3201, 'T-3201', 'Prøvegård', 'Printvej 10', '8000', 'rotter', '3201', 10, 320010), (3202, 'T-3202', 'Printvej 12', 'Printvej 12', '8000', 'rotter', '3201', 12, 320012)");
         site.Exec("INSERT INTO rat_site (site_seq_no, rat_district, ver_firm, bbr_zone, comments) VALUES (3201, '01', '02', '1', 'Hund <bider>'), (3202, '02', NULL, '2', NULL)");
         site.Exec("INSERT INTO ver_report (report_seq_no, site_seq_no, report_date, report_time, init, name_type, closed, type_id, site_type_id, comments, name, telephone, contact_informer, desired_visit_date) "
-            + "VALUES (3201, 3201, '2024-03-05', '09:30:00', 'TST', 'e', '0', '01', '02', 'Rotter i køkkenet', 'Anna Prøve', '12345678', '1', '2024-03-07'), "
-            + "(3202, 3202, '2024-04-01', '13:00:00', 'TST', 'n', '1', '01', '01', 'Rotter i haven', 'Bo Nabo', '87654321', '0', NULL)");
+            + "VALUES (3201, 3201, '2024-03-05', '2024-03-05 09:30:00', 'TST', 'e', '0', '01', '02', 'Rotter i køkkenet', 'Anna Prøve', '12345678', '1', '2024-03-07'), "
+            + "(3202, 3202, '2024-04-01', '2024-04-01 13:00:00', 'TST', 'n', '1', '01', '01', 'Rotter i haven', 'Bo Nabo', '87654321', '0', NULL)");
         site.Exec("INSERT INTO rat_secure (code, site_seq_no, from_date, to_date) VALUES ('01', 3201, '2020-01-01', NULL)");
         site.Exec("INSERT INTO ver_report_note (report_seq_no, note_date, note, note_title_seq_no) VALUES (3201, '2024-03-06', 'Ringede igen', 1)");
         site.Exec("INSERT INTO ver_inspec (insp_seq_no, report_seq_no, inspec_date, inspec_time, executed, nobody_home, type_id, site_type_id, infect_type_id, init, sewer_defect, comments) "
-            + "VALUES (3201, 3201, '2024-03-08', '10:15:00', '1', '0', '11', '01', '01', 'TST', 'P', 'Huller ved trappen')");
+            + "VALUES (3201, 3201, '2024-03-08', '2024-03-08 10:15:00', '1', '0', '11', '01', '01', 'TST', 'P', 'Huller ved trappen')");
         site.Exec("INSERT INTO ver_combat (combat_seq_no, insp_seq_no, combat_type_id, amount, depot, no_of_depot, type_trap, no_traps_set) VALUES (3201, 3201, '01', 0.5, '1', 2, '01', 3)");
         site.Exec("INSERT INTO ver_exam (insp_seq_no, exam_type_id) VALUES (3201, '01')");
         try

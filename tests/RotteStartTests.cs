@@ -26,13 +26,13 @@ public class RotteStartTests : IDisposable
         "INSERT INTO rat_site (site_seq_no, rat_district, ver_firm, bbr_zone, rh_Ejendomstype_Id) VALUES (1001, '1000', '01', '1', 2)",
         "INSERT INTO addr_entry (road_code, road_name, house_no_1, eejdnr, site_name, site_address, postal_codes_id) VALUES ('1001', 'Rottestien', 1, '1001', 'Rottestien 1', 'Rottestien 1', '8000')",
         "INSERT INTO addr_entry (road_code, road_name, house_no_1, house_no_2, eejdnr, site_name, site_address, postal_codes_id) VALUES ('1001', 'Rottestien', 3, 'B', '1003', 'Rottestien 3B', 'Rottestien 3B', '8000')",
-        "INSERT INTO ver_report (report_seq_no, site_seq_no, report_date, report_time, closed, site_type_id, name, responsible_userid) VALUES (1001, 1001, '1991-03-01', '10:00', '0', '01', 'Anna', NULL)",
-        "INSERT INTO ver_report (report_seq_no, site_seq_no, report_date, report_time, closed, site_type_id, name, responsible_userid) VALUES (1002, 1001, '1991-03-02', '10:00', '0', '02', 'Bent', 'u1000')",
-        "INSERT INTO ver_report (report_seq_no, site_seq_no, report_date, report_time, closed, site_type_id, name, responsible_userid) VALUES (1003, 1001, '1991-03-03', '10:00', '1', '01', 'Carl', 'u1000')",
-        "INSERT INTO ver_report (report_seq_no, site_seq_no, report_date, report_time, closed, site_type_id, name, responsible_userid, report_printed_date) VALUES (1004, 1001, '1991-03-04', '10:00', '0', '01', 'Dora', NULL, '1991-03-05')",
-        "INSERT INTO ver_inspec (insp_seq_no, report_seq_no, inspec_date, inspec_time, executed) VALUES (1001, 1002, '1991-04-01', '09:00', '0')",
-        "INSERT INTO ver_inspec (insp_seq_no, report_seq_no, inspec_date, inspec_time, executed) VALUES (1002, 1003, '1991-04-02', '09:00', '1')",
-        "INSERT INTO ver_inspec (insp_seq_no, report_seq_no, inspec_date, inspec_time, executed) VALUES (1003, 1004, '1991-04-03', '09:00', '0')",
+        "INSERT INTO ver_report (report_seq_no, site_seq_no, report_date, report_time, closed, site_type_id, name, responsible_userid) VALUES (1001, 1001, '1991-03-01', '1991-03-01 10:00', '0', '01', 'Anna', NULL)",
+        "INSERT INTO ver_report (report_seq_no, site_seq_no, report_date, report_time, closed, site_type_id, name, responsible_userid) VALUES (1002, 1001, '1991-03-02', '1991-03-02 10:00', '0', '02', 'Bent', 'u1000')",
+        "INSERT INTO ver_report (report_seq_no, site_seq_no, report_date, report_time, closed, site_type_id, name, responsible_userid) VALUES (1003, 1001, '1991-03-03', '1991-03-03 10:00', '1', '01', 'Carl', 'u1000')",
+        "INSERT INTO ver_report (report_seq_no, site_seq_no, report_date, report_time, closed, site_type_id, name, responsible_userid, report_printed_date) VALUES (1004, 1001, '1991-03-04', '1991-03-04 10:00', '0', '01', 'Dora', NULL, '1991-03-05')",
+        "INSERT INTO ver_inspec (insp_seq_no, report_seq_no, inspec_date, inspec_time, executed) VALUES (1001, 1002, '1991-04-01', '1991-04-01 09:00', '0')",
+        "INSERT INTO ver_inspec (insp_seq_no, report_seq_no, inspec_date, inspec_time, executed) VALUES (1002, 1003, '1991-04-02', '1991-04-02 09:00', '1')",
+        "INSERT INTO ver_inspec (insp_seq_no, report_seq_no, inspec_date, inspec_time, executed) VALUES (1003, 1004, '1991-04-03', '1991-04-03 09:00', '0')",
     };
 
     public RotteStartTests(SiteFixture site)
