@@ -170,12 +170,12 @@ public class AddressTests
         Site(2030);
         Report(2030, 2030, "2024-06-01", "0", "Rotter");
         Open(2030, "2030", "");
-        Func<string, string, string, string, string, string> save = (how, enforce, sewer, comments, followUp) =>
-            Call("GetSaveInspec:" + Join(how, "03-06-2024", "08:00", "1", "1", "11", "01", "01", "test", "0",
+        Func<string, string, string, string, string, string, string> save = (how, time, enforce, sewer, comments, followUp) =>
+            Call("GetSaveInspec:" + Join(how, "03-06-2024", time, "1", "1", "11", "01", "01", "test", "0",
                 enforce, sewer, comments, "01", "1", "", "", "", "", "", followUp, "10-06-2024", "09:00"));
         string[] before = Directory.GetFiles(site.MailFolder, "*.eml");
 
-        string[] f = save("create", "1", "P", "Hul i kloakrør", "1").Split('\t');
+        string[] f = save("create", "08:00", "1", "P", "Hul i kloakrør", "1").Split('\t');
         Assert.Equal(new[] { "03-06-2024", "08:00", "1", "1", "P", "Hul i kloakrør" }, new[] { f[2], f[3], f[4], f[5], f[12], f[13] });
         Assert.Equal(new[] { "2024-06-03", "2024-06-10" }, site.Query("SELECT inspec_date FROM ver_inspec WHERE report_seq_no = 2030 ORDER BY inspec_date").Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString().Substring(0, 10)));
         string[] mails = Directory.GetFiles(site.MailFolder, "*.eml").Except(before).Select(File.ReadAllText).Where(m => m.Contains("Rottevej 2030")).ToArray();
@@ -184,9 +184,9 @@ public class AddressTests
         Assert.Equal(2, mails.Count(m => m.Contains("Subject: Kloakfejl registreret ved rottebesoeg") && m.Contains("Kloakfejl: Ja, privat") && m.Contains("Bes&oslash;gsdato: 03-06-2024")));
         Assert.Single(mails, m => m.Contains("Subject: Paabud oensket efter rottebesoeg") && m.Contains("P&aring;bud &oslash;nsket: Ja"));
 
-        // An edit without a sewer defect value keeps the comments.
-        f = save("update", "0", "", "Rottespor ved trappen", "0").Split('\t');
-        Assert.Equal("Rottespor ved trappen", f[13]);
+        // An edit without a sewer defect value keeps the comments; a time typed with spaces around it saves without them.
+        f = save("update", " 08:30 ", "0", "", "Rottespor ved trappen", "0").Split('\t');
+        Assert.Equal(new[] { "08:30", "Rottespor ved trappen" }, new[] { f[3], f[13] });
         Assert.Equal("Rottespor ved trappen", Value("SELECT comments FROM ver_inspec WHERE insp_seq_no = @p0", f[1]));
     }
 

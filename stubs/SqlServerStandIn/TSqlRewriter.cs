@@ -17,8 +17,8 @@ namespace SqlServerStandIn
     /// DATEADD and DATEDIFF becomes a string literal for the registered function; string + becomes ||;
     /// qualified targets of UPDATE ... SET lose their qualifier; a function's value that is compared
     /// or sorted on gets COLLATE NOCASE; a bare ORDER BY name that the select list has as table.name
-    /// takes that column; date-time literals get their seconds ('yyyy-MM-dd HH:mm' to
-    /// 'yyyy-MM-dd HH:mm:00'); a 'yyyyMMdd' literal that UPDATE writes to a *_date column becomes
+    /// takes that column; date-time literals lose the white space around date and time and get
+    /// their seconds (' yyyy-MM-dd  HH:mm ' to 'yyyy-MM-dd HH:mm:00'); a 'yyyyMMdd' literal that UPDATE writes to a *_date column becomes
     /// 'yyyy-MM-dd'; the stored procedure call
     /// geokon.up_geo_ext_appl_version_current 'appl', 'version', 'registered' becomes
     /// INSERT OR REPLACE INTO geo_ext_appl_version_current.
@@ -58,7 +58,7 @@ namespace SqlServerStandIn
             "INTO", "ASC", "DESC", "LIMIT", "TOP", "EXISTS", "COLLATE", "UPDATE", "INSERT", "NOCASE"
         };
 
-        private static readonly Regex DateTimeLiteral = new Regex(@"^'(\d{4}-\d{2}-\d{2}) (\d{1,2}):(\d{2})(?::(\d{2}))?'$");
+        private static readonly Regex DateTimeLiteral = new Regex(@"^'\s*(\d{4}-\d{2}-\d{2})\s+(\d{1,2}):(\d{2})(?::(\d{2}))?\s*'$");
         private static readonly Regex DateColumn = new Regex(@"(^|_)date(_|$)", RegexOptions.IgnoreCase);
 
         /// <summary>Rewrites a T-SQL statement into SQLite's dialect.</summary>
