@@ -18,8 +18,8 @@ namespace SqlServerStandIn
     /// qualified targets of UPDATE ... SET lose their qualifier; a function's value that is compared
     /// or sorted on gets COLLATE NOCASE; a bare ORDER BY name that the select list has as table.name
     /// takes that column; date-time literals lose the white space around date and time and get
-    /// their seconds (' yyyy-MM-dd  HH:mm ' to 'yyyy-MM-dd HH:mm:00'); a 'yyyyMMdd' literal that UPDATE writes to a *_date column becomes
-    /// 'yyyy-MM-dd'; the stored procedure call
+    /// their seconds (' yyyy-MM-dd  HH:mm ' to 'yyyy-MM-dd HH:mm:00'); a 'yyyyMMdd' literal that
+    /// UPDATE writes to a *_date column becomes 'yyyy-MM-dd'; the stored procedure call
     /// geokon.up_geo_ext_appl_version_current 'appl', 'version', 'registered' becomes
     /// INSERT OR REPLACE INTO geo_ext_appl_version_current.
     /// </summary>
