@@ -86,6 +86,8 @@ public class ValidateTests
         Assert.Contains("Befængt i Kvik besøg står ikke til \"rottefri\".", ex.Message);
         Assert.Contains("Mængde er udfyldt med 0 kg. eller mindre i Kvik besøg", ex.Message);
         Assert.Contains("ikke en røgprøve", ex.Message);
+        Assert.False(new ValidateReport().IsReportValid_QuickInspec(ds, "", "3", out ex));
+        Assert.Contains("Mængde er ikke udfyldt i Kvik besøg.", ex.Message);
 
         DataTable fine = Table(new object[] { "1", "1", "1", "1", "1", "1", "0", "0" });
         Assert.True(new ValidateReport().IsReportValid_QuickInspec(Set(Table(SiteAndReport()), Table(Inspec("0")), Table(Combat("2")), fine), "2.5", "3", out ex));

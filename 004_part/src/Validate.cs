@@ -387,7 +387,12 @@ public class ValidateReport
             {
                 sb.Append("\n* Mapning til den fællesoffentlige rottedatabase af valgt giftform i Kvik besøg mangler. Kontakt din systemadministrator hos kommunen for at få foretaget mapning.");
             }
-            if (int.Parse(amount.Replace(".", "").Replace(",", "")) <= 0)
+            int amountValue;
+            if (!int.TryParse(amount.Replace(".", "").Replace(",", ""), out amountValue))
+            {
+                sb.Append("\n* Mængde er ikke udfyldt i Kvik besøg.");
+            }
+            else if (amountValue <= 0)
             {
                 sb.Append("\n* Mængde er udfyldt med 0 kg. eller mindre i Kvik besøg. Mængden skal være større end 0 kg.");
             }
