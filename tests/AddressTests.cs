@@ -92,6 +92,7 @@ public class AddressTests
         Visit(2002, 2002, "2024-05-10", "Andet besøg");
         site.Exec("INSERT INTO ver_combat (combat_seq_no, insp_seq_no, combat_type_id, amount, depot, type_trap) VALUES (2001, 2002, '01', 0.5, '1', '01')");
         site.Exec("INSERT INTO ver_exam (insp_seq_no, exam_type_id) VALUES (2002, '01')");
+        site.Exec("INSERT INTO ver_report_note (report_seq_no, note_date, note, note_title_seq_no) VALUES (2002, '2024-05-04', 'Ring <b>igen</b>', 1)");
         string[] f = Open(2001, "", "");
         Assert.Contains("Anmeldelser", html);
         Assert.Contains("<div id=\"div_init\" style=\"display:inline;\">test</div>", html);
@@ -101,6 +102,7 @@ public class AddressTests
         Assert.Equal(new[] { "Rottevej 2001", "8000", "Aarhus C", "01", "Byzone", "Nej", "2" }, new[] { f[0], f[2], f[3], f[5], f[7], f[12], f[13] });
         Assert.Contains("recordMark\" onmouseover=\"OnMouseOver(this)\" onmouseout=\"OnMouseOut(this, 'recordMark')\" onclick=\"if(!windowopen()){GetReport('2002');}", f[14]);
         Assert.Equal(new[] { "2002", "02-05-2024", "09:30", "Rotter ved skur" }, new[] { f[15], f[16], f[17], f[22] });
+        Assert.Contains("04-05-2024:</div><div style=\"padding-bottom:2px;\">Ring &lt;b&gt;igen&lt;/b&gt;</div>", f[33]);   // a note shows as text
         Assert.Equal(new[] { "2002", "10-05-2024", "Andet besøg" }, new[] { f[35], f[36], f[47] });
         Assert.Contains("Difenacoum, pasta", f[52]);
         Assert.Contains("GetExam('01')", f[53]);

@@ -168,6 +168,14 @@ public class KampagneTests : IDisposable
         Assert.StartsWith("INFORMATION:", invalid);
         Assert.Contains("rottefri", invalid);
         Assert.Equal(0L, site.Scalar("SELECT count(*) FROM ver_report WHERE site_seq_no = 4204"));
+
+        // A site with no house number, whose last reporter's name holds an apostrophe.
+        Site(4205, "Markvej", 5);
+        site.Exec("UPDATE site SET house_no_1 = NULL WHERE site_seq_no = 4205");
+        site.Exec("INSERT INTO ver_report (report_seq_no, site_seq_no, report_date, name) VALUES (4205, 4205, '2024-05-01', 'Kim O''Hara')");
+        call("GetCreateCampaign:4205\t20-11-2025\tKK\t2\t");
+        Assert.StartsWith("Kampagne adresser (5 af 5)\t", call(string.Format(save, "1")));
+        Assert.Equal(1L, site.Scalar("SELECT count(*) FROM ver_report WHERE site_seq_no = 4205 AND house_no_1 IS NULL AND name LIKE '% (Kim O''Hara)'"));
     }
 
     [Fact]
@@ -243,6 +251,12 @@ public class KampagneTests : IDisposable
         Assert.Equal(1, report.Count);
         Assert.Equal(new object[] { "2024-05-03", "CD", "0", "O", "0", "01", "1.5", "02", "01" }, report[0].ItemArray);
         Assert.Equal(2, Mails("Bakkevej 3, 4990 Kampby"));
+
+        Site(4604, "Bakkevej", 4);
+        site.Exec("UPDATE site SET house_no_1 = NULL WHERE site_seq_no = 4604");   // no house number
+        call("GetCreateCampaign:4604\t03-05-2024\tCD\t2\t");
+        Assert.Equal("Success", call(save));
+        Assert.Equal(1L, site.Scalar("SELECT count(*) FROM ver_report WHERE site_seq_no = 4604 AND house_no_1 IS NULL"));
     }
 
     [Fact]

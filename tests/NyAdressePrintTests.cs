@@ -60,6 +60,14 @@ public class NyAdressePrintTests
             Assert.Equal("/Address.aspx", browser.LastUrl);
             Assert.Equal(1L, site.Scalar("SELECT COUNT(*) FROM site WHERE road_code = '3101'"));
 
+            // A site of the address that has no rat_site row yet: that site gets one.
+            site.Exec("INSERT INTO addr_entry (road_code, road_name, house_no_1, ekomnr, eejdnr, site_name, site_address, postal_codes_id, land_reg_no, land_reg_code, x_coor, y_coor) "
+                + "VALUES ('3101', 'Prøvevej', 6, 751, '310006', 'Prøvevej 6', 'Prøvevej 6', '8000', '31b', '310151', 575310, 6223310)");
+            site.Exec("INSERT INTO site (site_seq_no, site_type_id, road_code, house_no_1, ekomnr) VALUES (3150, 'rotter', '3101', 6, 751)");
+            SelectAddress(browser, "3101", "6", "");
+            Assert.Equal("/Address.aspx", browser.LastUrl);
+            Assert.Equal(3150L, site.Scalar("SELECT s.site_seq_no FROM site s JOIN rat_site r ON r.site_seq_no = s.site_seq_no WHERE s.road_code = '3101' AND s.house_no_1 = 6"));
+
             // Without an address in the session (it was cleared on the way to Address.aspx).
             Assert.Contains("ERROR: Unintended usage.", browser.Get("NyAdresse.aspx"));
             Assert.Equal("/NyAdresse.aspx", browser.LastUrl);

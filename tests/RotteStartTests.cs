@@ -189,9 +189,9 @@ public class RotteStartTests : IDisposable
         Assert.Equal("u1000", site.Scalar("SELECT responsible_userid FROM ver_report WHERE report_seq_no = 1001"));
     }
 
-    private static string Visit(string sewerDefect, string amount, string exam, string close)
+    private static string Visit(string sewerDefect, string amount, string exam, string close, string estateType = "2")
     {
-        return "GetSaveQuickInspection:" + string.Join("\t", "17-05-1991", "u1000", "1", "01", "01", sewerDefect, "01", amount, "01", "2", exam, close, "01", "1", "Kvik besøg", "", "", "2");
+        return "GetSaveQuickInspection:" + string.Join("\t", "17-05-1991", "u1000", "1", "01", "01", sewerDefect, "01", amount, "01", "2", exam, close, "01", "1", "Kvik besøg", "", "", estateType);
     }
 
     [Fact]
@@ -214,7 +214,8 @@ public class RotteStartTests : IDisposable
         Assert.All(mails, mail => Assert.Contains("Adresse: Rottestien 1, 8000 Aarhus C<br />Bes&oslash;gsdato: 17-05-1991", File.ReadAllText(mail)));
 
         browser.Callback(Page, "GetInitializeQuickInspection:1001\t1001");
-        Assert.StartsWith("Uafsluttede anmeldelser (2 af 2)\t", browser.Callback(Page, Visit("N", "0", "Ingen", "0")));
+        Assert.StartsWith("Uafsluttede anmeldelser (2 af 2)\t", browser.Callback(Page, Visit("N", "0", "Ingen", "0", "")));
+        Assert.Equal(DBNull.Value, site.Scalar("SELECT rh_Ejendomstype_Id FROM rat_site WHERE site_seq_no = 1001"));   // the empty property type
         visit = site.Scalar("SELECT insp_seq_no FROM ver_inspec WHERE report_seq_no = 1001 AND sewer_defect = 'N'");
         Assert.Equal(1L, site.Scalar("SELECT COUNT(*) FROM ver_combat WHERE insp_seq_no = @p0", visit));
         Assert.Equal(0L, site.Scalar("SELECT COUNT(*) FROM ver_exam WHERE insp_seq_no = @p0", visit));

@@ -32,8 +32,10 @@ public class SiteFixture : IDisposable
         CopyDir(Path.Combine(Repo, "db"), Path.Combine(Root, "db"), null);
         File.Copy(Path.Combine(Repo, "run.sh"), Path.Combine(Root, "run.sh"));
         File.Copy(Path.Combine(Repo, "tests/site/TestLogin.aspx"), Path.Combine(Root, "web/TestLogin.aspx"), true);
-        string config = Path.Combine(Root, "web/Web.config");
-        File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:8080", "127.0.0.1:" + Port));
+        foreach (string config in new[] { Path.Combine(Root, "web/Web.config"), Path.Combine(Root, "stubs/GeoEnviron/Web.config") })
+        {
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:8080", "127.0.0.1:" + Port).Replace("YOUR_SHARED_SECRET", "test-secret"));
+        }
         Run("bash", "run.sh", "NOBUILD=1 PORT=" + Port + " FCGI_PORT=" + FreePort());
         for (int i = 0; i < 120; i++)
         {

@@ -45,7 +45,7 @@ public class DatabaseFixture
 
     public static string Hash(string input)
     {
-        byte[] data = MD5.Create().ComputeHash(Encoding.ASCII.GetBytes(input + "YOUR_SHARED_SECRET"));
+        byte[] data = MD5.Create().ComputeHash(Encoding.ASCII.GetBytes(input + "test-secret"));
         return string.Concat(data.Select(b => b.ToString("x2")));
     }
 }

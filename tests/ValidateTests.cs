@@ -122,5 +122,10 @@ public class ValidateTests
         box.Add(400, 6100);
         box.Add(450, 5900);
         Assert.Equal(new double[] { 390, 510, 5890, 6110 }, box.Extract(10));
+
+        box = new MinMaxXY();
+        box.Add(0, 6000);
+        box.Add(400, 6100);
+        Assert.Equal(new double[] { 0, 400, 6000, 6100 }, box.Extract(0));
     }
 }

@@ -27,7 +27,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
     private Int32 kampagne_udført;
     private bool useWsSubstitude;
 
-    private static string secret = "YOUR_SHARED_SECRET";
+    private static string secret = System.Configuration.ConfigurationManager.AppSettings["SharedSecret"];
 
     private enum RecordMethod { Default };
     private string[] cssClass = new string[]{"record1", "record2"};
@@ -827,6 +827,10 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
         string building_no_2 = "'" + site_selectParms[1].ToString() + "'";
         // r_
         string house_no_1 = site_selectParms[2].ToString();
+        if (house_no_1.Length == 0)
+        {
+            house_no_1 = "NULL";
+        }
         // r_
         string house_no_2 = "'" + site_selectParms[3].ToString() + "'";
         // r_
@@ -979,7 +983,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
             return "ERROR: Database could not be updated! Error code: " + setResult.ToString();
         }
 
-        if ("UPOB".Contains(parms[5]))
+        if (parms[5].Length > 0 && "UPOB".Contains(parms[5]))
         {
             SendSewerDefectReceipt(insp_seq_no);
         }
@@ -1043,10 +1047,10 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
             return false;
         }
 
-        bool retVal = false;
+        bool retVal = true;
         for (int i = 0; i < receipients.Length; i++)
         {
-            retVal = SendMail(from, receipients[i], subject, body);
+            retVal = SendMail(from, receipients[i], subject, body) && retVal;
         }
 
         return retVal;

@@ -46,7 +46,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
     /// <summary>
     ///secret field.
     ///</summary>
-    private static string secret = "YOUR_SHARED_SECRET";
+    private static string secret = System.Configuration.ConfigurationManager.AppSettings["SharedSecret"];
     
     /// <summary>
     ///RecordMethod enum.
@@ -645,6 +645,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
             DataSet notes = GetDataFromService(noteSql, GetMd5Hash(noteSql));
             foreach (DataRow row in notes.Tables[0].Rows) {
                 object[] note = row.ItemArray;
+                Common.ConvertExtraHTMLTagsFromData(ref note);
                 result = result + "<div class=\"labelReadOnly\" style=\"padding-top:4px;\">" + note[0].ToString().Substring(0, 10) + ":</div><div style=\"padding-bottom:2px;\">" + note[1].ToString() + "</div>";
             }
             if (Session["insp_seq_no_init"] != null) {
@@ -1080,7 +1081,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
         if (values[10] == "1") {
             SendEnforceWantedReceipt(Session["insp_seq_no"].ToString());
         }
-        if (values[0] == "create" && GetSendSewerDefectValues().Contains(values[11])) {
+        if (values[0] == "create" && values[11].Length > 0 && GetSendSewerDefectValues().Contains(values[11])) {
             SendSewerDefectReceipt(Session["insp_seq_no"].ToString());
         }
         return GetInspec(Session["insp_seq_no"].ToString());
@@ -1434,9 +1435,9 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
         if (recipients.Length == 0) {
             return false;
         }
-        bool sent = false;
+        bool sent = true;
         foreach (string to in addresses) {
-            sent = SendMail(from, to, subject, body);
+            sent = SendMail(from, to, subject, body) && sent;
         }
         return sent;
     }
@@ -1478,9 +1479,9 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
         if (recipients.Length == 0) {
             return false;
         }
-        bool sent = false;
+        bool sent = true;
         foreach (string to in addresses) {
-            sent = SendMail(from, to, subject, body);
+            sent = SendMail(from, to, subject, body) && sent;
         }
         return sent;
     }

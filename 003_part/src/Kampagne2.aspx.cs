@@ -14,7 +14,7 @@ using TextFromToFile;
 
 public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEventHandler
 {
-    private static string secret = "YOUR_SHARED_SECRET";
+    private static string secret = System.Configuration.ConfigurationManager.AppSettings["SharedSecret"];
     private enum RecordMethod { Default };
     private WebReference.Service_GeoEnvironWse webService = new WebReference.Service_GeoEnvironWse();
     private string[] cssClass = { "record1", "record2" };
@@ -710,8 +710,8 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         string ekomnr = "'" + siteInfo[0].ToString() + "'";
         string eejdnr = "'" + siteInfo[1].ToString() + "'";
         string house_no_1 = siteInfo[2].ToString();
-        string house_no_2 = "'" + siteInfo[3].ToString() + "'";
-        string road_code = "'" + siteInfo[4].ToString() + "'";
+        string house_no_2 = "'" + siteInfo[3].ToString().Replace("'", "''") + "'";
+        string road_code = "'" + siteInfo[4].ToString().Replace("'", "''") + "'";
         string report_date = "'" + splitargs[0].Substring(6, 4) +
                              "-" + splitargs[0].Substring(3, 2) +
                              "-" + splitargs[0].Substring(0, 2) + "'";
@@ -724,7 +724,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         string site_type_id = "(CASE WHEN (SELECT report_active FROM ver_sitetype WHERE site_type_id = '" + splitargs[3] + "') = '0' THEN " +
                               "COALESCE((SELECT site_type_id FROM ver_sitetype WHERE web_default = '1'), '01') ELSE '" + splitargs[3] + "' END)";
         string comments = "'" + Session["campaign_comments"].ToString() + "'";
-        string name = "'" + siteInfo[5].ToString() + "'";
+        string name = "'" + siteInfo[5].ToString().Replace("'", "''") + "'";
         string telephone = "''";
         string mobile_phone = "NULL";
 
@@ -735,15 +735,16 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         string rh_BekaempelsesudfoerendeId = "(select rh_Bekaempelsesudfoerende_Id from ver_login where userid = '" + Session["user"].ToString() + "')";
 
         if (Session["campaign_comments"].ToString().Length == 0) { comments = "NULL"; }
+        if (house_no_1.Length == 0) { house_no_1 = "NULL"; }
 
         if (siteInfo[6].ToString().Length > 0)
         {
             string contact_informer = siteInfo[5].ToString() + " (" + siteInfo[6].ToString() + ")";
             if (contact_informer.Length > 60) { contact_informer = contact_informer.Substring(0, 60); }
-            name = "'" + contact_informer + "'";
+            name = "'" + contact_informer.Replace("'", "''") + "'";
         }
-        if (siteInfo[7].ToString().Length > 0) { telephone = "'" + siteInfo[7].ToString() + "'"; }
-        if (siteInfo[8].ToString().Length > 0) { mobile_phone = "'" + siteInfo[8].ToString() + "'"; }
+        if (siteInfo[7].ToString().Length > 0) { telephone = "'" + siteInfo[7].ToString().Replace("'", "''") + "'"; }
+        if (siteInfo[8].ToString().Length > 0) { mobile_phone = "'" + siteInfo[8].ToString().Replace("'", "''") + "'"; }
 
         string closedDate = "NULL";
         if (splitargs[11] == "1") { closedDate = "'" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'"; }
@@ -821,7 +822,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
             SetDataToService(sql_sfc, GetMd5Hash(sql_sfc));
         }
 
-        if (GetSendSewerDefectValues().Contains(splitargs[5])) { SendSewerDefectReceipt(insp_seq_no); }
+        if (splitargs[5].Length > 0 && GetSendSewerDefectValues().Contains(splitargs[5])) { SendSewerDefectReceipt(insp_seq_no); }
 
         splitargs = Session["campaignListArguments2"].ToString().Split('\t');
         string sql2 = GetSql_select_adresse(splitargs[0], splitargs[1], splitargs[2], splitargs[3], splitargs[4], splitargs[5], splitargs[6], splitargs[7], splitargs[8], false);
@@ -904,10 +905,10 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
 
         if (sewerDefectTo.Length == 0) { return false; }
 
-        bool mailSent = false;
+        bool mailSent = true;
         for (int i = 0; i < toTokens.Length; i++)
         {
-            mailSent = SendMail(sewerDefectFrom, toTokens[i], sewerDefectSubject, body);
+            mailSent = SendMail(sewerDefectFrom, toTokens[i], sewerDefectSubject, body) && mailSent;
         }
         return mailSent;
     }

@@ -8,11 +8,13 @@ public class MinMaxXY
     double eastingMax;
     double nortingMin;
     double nortingMax;
+    bool added;
 
     public void Add(double easting, double norting)
     {
-        if (eastingMin == 0)
+        if (!added)
         {
+            this.added = true;
             this.eastingMin = easting;
             this.eastingMax = easting;
             this.nortingMin = norting;

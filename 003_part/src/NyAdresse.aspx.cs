@@ -91,7 +91,7 @@ public partial class NyAdresse : System.Web.UI.Page, ICallbackEventHandler {
         }
     }
 
-    private static string secret = "YOUR_SHARED_SECRET";
+    private static string secret = ConfigurationManager.AppSettings["SharedSecret"];
 
     private static string GetMd5Hash(string input) {
         MD5 md5 = MD5.Create();
@@ -391,10 +391,12 @@ public partial class NyAdresse : System.Web.UI.Page, ICallbackEventHandler {
         } catch {
             site_seq_no = Get_site_seq_no(ekomnr, road_code, house_no_1, house_no_2);
 
-            site_seq_no = Create_site_seq_no();
+            if (site_seq_no == 0) {
+                site_seq_no = Create_site_seq_no();
 
-            // Opret record i "site":
-            Insert_site_record(site_seq_no, site_name, site_address, postal_codes_id, road_code, house_no_1, house_no_2, eejdnr, landregno, land_reg_code, ekomnr);
+                // Opret record i "site":
+                Insert_site_record(site_seq_no, site_name, site_address, postal_codes_id, road_code, house_no_1, house_no_2, eejdnr, landregno, land_reg_code, ekomnr);
+            }
 
             // Opret record i "rat_site":
             Insert_rat_site_record(site_seq_no, bbr_zone, bbr_use, bbr_drain, road_code, house_no_1);
@@ -406,7 +408,9 @@ public partial class NyAdresse : System.Web.UI.Page, ICallbackEventHandler {
             if (!x_site_land_register_record_Exists(site_seq_no, landregno, land_reg_code)) {
                 int new_x_site_land_seq_no = Create_x_site_land_seq_no();
 
-                Insert_x_site_land_register_record(site_seq_no, new_x_site_land_seq_no, landregno, land_reg_code);
+                if (!Insert_x_site_land_register_record(site_seq_no, new_x_site_land_seq_no, landregno, land_reg_code)) {
+                    throw new Exception("Error in Insert_x_site_land_register_record");
+                }
             }
         }
 

@@ -24,7 +24,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
     private WebReference.Service_GeoEnvironWse webService = new WebReference.Service_GeoEnvironWse();
     private string[] cssClass = { "record1", "record2" };
     private WsGESubstitute.Service_Substitute wsSubstitute = new WsGESubstitute.Service_Substitute();
-    private static string secret = "YOUR_SHARED_SECRET";
+    private static string secret = ConfigurationManager.AppSettings["SharedSecret"];
 
     private TextFromToFile.TextToFile logFile;
 
@@ -1700,7 +1700,12 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
         string auditChangedBy = "'WEB'";
 
         // rh-ejendomstype
-        string sqlRhEjendomstype = "update rat_site set rh_Ejendomstype_Id = " + param[17] + " where site_seq_no = " + Session["quickInspectionSite_seq_no"].ToString();
+        string rh_Ejendomstype_Id = param[17];
+        if (param[17].Length == 0)
+        {
+            rh_Ejendomstype_Id = "NULL";
+        }
+        string sqlRhEjendomstype = "update rat_site set rh_Ejendomstype_Id = " + rh_Ejendomstype_Id + " where site_seq_no = " + Session["quickInspectionSite_seq_no"].ToString();
 
         // ver_report
         string sql0 = "UPDATE ver_report SET closed = '1', closed_date = '" + DateTime.Now.ToString("yyyy-MM-dd") + "', responsible_userid = '" + Session["user"].ToString() + "', ext_id = " + extId + ", rh_Bekaempelsesudfoerende_Id = (select rh_Bekaempelsesudfoerende_Id from ver_login where userid = '" + Session["user"].ToString() + "'), changed = " + auditChanged + ", changed_by = " + auditChangedBy + " WHERE report_seq_no = " + report_seq_no;
@@ -1841,7 +1846,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
             }
 
             // send kvitteringsmail, hvis det skal konfigureres til at ske
-            if (GetSendSewerDefectValues().Contains(param[5]))
+            if (param[5].Length > 0 && GetSendSewerDefectValues().Contains(param[5]))
             {
                 SendSewerDefectReceipt(inspec_seq_no);
             }
@@ -2217,10 +2222,10 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
 
         // send mail
         string[] recipants = to.Split(',');
-        bool succes = false;
+        bool succes = true;
         for (int i = 0; i < recipants.Length; i++)
         {
-            succes = SendMail(from, recipants[i], subject, body);
+            succes = SendMail(from, recipants[i], subject, body) && succes;
         }
 
         return succes;

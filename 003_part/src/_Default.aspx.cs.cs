@@ -14,7 +14,7 @@ public partial class _Default : System.Web.UI.Page, System.Web.SessionState.IReq
 	private bool useWsSubstitude;
 	private WebReference.Service_GeoEnvironWse webService = new WebReference.Service_GeoEnvironWse();
 	private WsGESubstitute.Service_Substitute wsSubstitute = new WsGESubstitute.Service_Substitute();
-	private static string secret = "YOUR_SHARED_SECRET";
+	private static string secret = ConfigurationManager.AppSettings["SharedSecret"];
 
 	private static string GetMd5Hash(string input)
 	{
@@ -200,7 +200,7 @@ public partial class _Default : System.Web.UI.Page, System.Web.SessionState.IReq
 	private int GetVersionAsInt(string strVersion)
 	{
 		string[] strVersions = strVersion.Split('.');
-		return int.Parse(strVersions[0] + strVersions[1] + strVersions[2]);
+		return int.Parse(strVersions[0]) * 1000000 + int.Parse(strVersions[1]) * 1000 + int.Parse(strVersions[2]);
 	}
 
 	private bool IsWsVersionOK(string neededVersion)

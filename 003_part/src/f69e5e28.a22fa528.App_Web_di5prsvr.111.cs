@@ -24,7 +24,7 @@ public class Print : System.Web.UI.Page, IRequiresSessionState
     /// Appended to every SQL text before hashing, so changing it changes every hash sent to either
     /// service.
     /// </summary>
-    private static string secret = "YOUR_SHARED_SECRET";
+    private static string secret = ConfigurationManager.AppSettings["SharedSecret"];
     
     public Print()
     {
@@ -513,8 +513,10 @@ public class Print : System.Web.UI.Page, IRequiresSessionState
             // with no amount, the cells read "A<br />B" and "0.5 kg.<br />&nbsp;".
             if ((data_7.Tables[0].Rows.Count > 0))
             {
-                combatName = data_7.Tables[0].Rows[0].ItemArray[0].ToString();
-                combatAmount = this.GetCombatAmount(data_7.Tables[0].Rows[0].ItemArray[1].ToString());
+                object[] parms_first = data_7.Tables[0].Rows[0].ItemArray;
+                Common.ConvertExtraHTMLTagsFromData(ref parms_first);
+                combatName = parms_first[0].ToString();
+                combatAmount = this.GetCombatAmount(parms_first[1].ToString());
             }
             for (int j = 1; (j < data_7.Tables[0].Rows.Count); j++)
             {

@@ -16,7 +16,7 @@ namespace WsGESubstitute
     /// </summary>
     public class Service_Substitute
     {
-        private static string secret = "YOUR_SHARED_SECRET";
+        private static string secret = ConfigurationManager.AppSettings["SharedSecret"];
         private static string wsVersion = "1.1.3";
 
         /// <summary>
