@@ -247,15 +247,14 @@ public class Print : System.Web.UI.Page, IRequiresSessionState
                "</td></tr></table>";
     }
     
-    private string CreateVerInspecRecord(object[] parms, int i)
+    private string CreateVerInspecRecord(object[] parms, int visit_no)
     {
         Common.FillEmptyCells(ref parms);
         Common.ConvertExtraHTMLTagsFromData(ref parms);
         // Indices follow GetSql_select_ver_inspec, but the print order differs from the index
-        // order. Index 0 is the visit id and is not printed; i is the visit number computed by the
-        // caller.
+        // order. Index 0 is the visit id and is not printed; the caller computes visit_no.
         return "<table style=\"font-weight:bold;\" cellpadding=\"0\" cellspacing=\"0\"><tr><td style=\"height:10px;\"></td></tr><tr><td style=\"height:24px;\">Besøg&nbsp;</td><td style=\"height:24px;\">" +
-               i.ToString() +
+               visit_no.ToString() +
                "</td></tr></table><table cellpadding=\"0\" cellspacing=\"0\"><tr><td class=\"printLabel\" style=\"width:110px; height: 20px;\">Dato:</td><td class=\"printText\" style=\"width:80px; height: 20px;\">" +
                parms[1].ToString() +
                "</td><td class=\"printLabel\" style=\"width:26px; height: 20px;\">Tid:</td><td class=\"printText\" style=\"width:50px; height: 20px;\">" +
@@ -333,7 +332,7 @@ public class Print : System.Web.UI.Page, IRequiresSessionState
     
     private string CreateVerCombatRecord(object[] parms, int indention)
     {
-        // Indentation outside 0..70 px falls back to 20; every shown caller passes 20.
+        // Indentation outside 0..70 px falls back to 20; its one caller passes 20.
         if (((indention > 70) 
                     || (indention < 0)))
         {
@@ -401,52 +400,52 @@ public class Print : System.Web.UI.Page, IRequiresSessionState
         // number SqlNumber turned into NULL and a site without a rat_site row, because of the
         // INNER JOIN.
         object[] parms = data.Tables[0].Rows[0].ItemArray;
-        string sql_2 = this.GetSql_select_ver_report(report_seq_no);
-        System.Data.DataSet data_2 = this.GetDataFromService(sql_2, GetMd5Hash(sql_2));
-        object[] parms_2 = data_2.Tables[0].Rows[0].ItemArray;
-        Common.ConvertExtraHTMLTagsFromData(ref parms_2);
-        string sql_3 = this.GetSql_select_ver_report_note(report_seq_no);
-        System.Data.DataSet data_3 = this.GetDataFromService(sql_3, GetMd5Hash(sql_3));
+        string sql_report = this.GetSql_select_ver_report(report_seq_no);
+        System.Data.DataSet data_report = this.GetDataFromService(sql_report, GetMd5Hash(sql_report));
+        object[] parms_report = data_report.Tables[0].Rows[0].ItemArray;
+        Common.ConvertExtraHTMLTagsFromData(ref parms_report);
+        string sql_note = this.GetSql_select_ver_report_note(report_seq_no);
+        System.Data.DataSet data_note = this.GetDataFromService(sql_note, GetMd5Hash(sql_note));
         System.Text.StringBuilder NoteReports = new System.Text.StringBuilder();
-        for (int r = 0; (r < data_3.Tables[0].Rows.Count); r = (r + 1))
+        for (int r = 0; (r < data_note.Tables[0].Rows.Count); r = (r + 1))
         {
-            object[] parms_3 = data_3.Tables[0].Rows[r].ItemArray;
-            Common.ConvertExtraHTMLTagsFromData(ref parms_3);
-            NoteReports.Append(CreateVerReportNoteRecord(parms_3));
+            object[] parms_note = data_note.Tables[0].Rows[r].ItemArray;
+            Common.ConvertExtraHTMLTagsFromData(ref parms_note);
+            NoteReports.Append(CreateVerReportNoteRecord(parms_note));
         }
-        string sql_4 = this.GetSql_select_ver_inspec(report_seq_no);
-        System.Data.DataSet data_4 = this.GetDataFromService(sql_4, GetMd5Hash(sql_4));
+        string sql_inspec = this.GetSql_select_ver_inspec(report_seq_no);
+        System.Data.DataSet data_inspec = this.GetDataFromService(sql_inspec, GetMd5Hash(sql_inspec));
         // Visits arrive newest first, so numbering counts down from the row count. With 3 rows the
         // newest is printed as Besøg 3 and the oldest as Besøg 1.
-        int i = data_4.Tables[0].Rows.Count;
+        int visit_no = data_inspec.Tables[0].Rows.Count;
         System.Text.StringBuilder InspecReport = new System.Text.StringBuilder();
-        for (int j = 0; (j < data_4.Tables[0].Rows.Count); j = (j + 1))
+        for (int j = 0; (j < data_inspec.Tables[0].Rows.Count); j = (j + 1))
         {
-            object[] parms_4 = data_4.Tables[0].Rows[j].ItemArray;
-            Common.ConvertExtraHTMLTagsFromData(ref parms_4);
-            // The visit id in parms_4[0] keys the combat and exam queries below and passes through
-            // SqlNumber there.
-            InspecReport.Append(CreateVerInspecRecord(parms_4, i));
-            string sql_5 = this.GetSql_select_ver_combat(parms_4[0].ToString());
-            System.Data.DataSet data_5 = this.GetDataFromService(sql_5, GetMd5Hash(sql_5));
-            for (int k = 0; (k < data_5.Tables[0].Rows.Count); k = (k + 1))
+            object[] parms_inspec = data_inspec.Tables[0].Rows[j].ItemArray;
+            Common.ConvertExtraHTMLTagsFromData(ref parms_inspec);
+            // The visit id in parms_inspec[0] keys the combat and exam queries below and passes
+            // through SqlNumber there.
+            InspecReport.Append(CreateVerInspecRecord(parms_inspec, visit_no));
+            string sql_combat = this.GetSql_select_ver_combat(parms_inspec[0].ToString());
+            System.Data.DataSet data_combat = this.GetDataFromService(sql_combat, GetMd5Hash(sql_combat));
+            for (int k = 0; (k < data_combat.Tables[0].Rows.Count); k = (k + 1))
             {
-                object[] parms_5 = data_5.Tables[0].Rows[k].ItemArray;
-                Common.ConvertExtraHTMLTagsFromData(ref parms_5);
-                InspecReport.Append(CreateVerCombatRecord(parms_5, 20));
+                object[] parms_combat = data_combat.Tables[0].Rows[k].ItemArray;
+                Common.ConvertExtraHTMLTagsFromData(ref parms_combat);
+                InspecReport.Append(CreateVerCombatRecord(parms_combat, 20));
             }
-            string sql_6 = this.GetSql_select_ver_exam(parms_4[0].ToString());
-            System.Data.DataSet data_6 = this.GetDataFromService(sql_6, GetMd5Hash(sql_6));
-            for (int l = 0; (l < data_6.Tables[0].Rows.Count); l = (l + 1))
+            string sql_exam = this.GetSql_select_ver_exam(parms_inspec[0].ToString());
+            System.Data.DataSet data_exam = this.GetDataFromService(sql_exam, GetMd5Hash(sql_exam));
+            for (int l = 0; (l < data_exam.Tables[0].Rows.Count); l = (l + 1))
             {
-                object[] parms_6 = data_6.Tables[0].Rows[l].ItemArray;
-                Common.ConvertExtraHTMLTagsFromData(ref parms_6);
-                InspecReport.Append(CreateVerExamRecord(parms_6, 20));
+                object[] parms_exam = data_exam.Tables[0].Rows[l].ItemArray;
+                Common.ConvertExtraHTMLTagsFromData(ref parms_exam);
+                InspecReport.Append(CreateVerExamRecord(parms_exam, 20));
             }
-            i = (i - 1);
+            visit_no = (visit_no - 1);
         }
         return (CreateSiteRecord(parms) 
-                    + (CreateVerReportRecord(parms_2) 
+                    + (CreateVerReportRecord(parms_report) 
                     + (NoteReports.ToString() + InspecReport.ToString())));
     }
 
@@ -486,50 +485,50 @@ public class Print : System.Web.UI.Page, IRequiresSessionState
     {
         string sql = this.GetSql_select_site(site_seq_no);
         System.Data.DataSet data = this.GetDataFromService(sql, GetMd5Hash(sql));
-        object[] parms_1 = data.Tables[0].Rows[0].ItemArray;
-        Common.ConvertExtraHTMLTagsFromData(ref parms_1);
-        string sql_2 = this.GetSql_select_ver_report(report_seq_no);
-        System.Data.DataSet data_3 = this.GetDataFromService(sql_2, GetMd5Hash(sql_2));
-        object[] parms_4 = data_3.Tables[0].Rows[0].ItemArray;
-        Common.ConvertExtraHTMLTagsFromData(ref parms_4);
-        string sql_5 = this.GetSql_select_ver_inspec(report_seq_no);
-        System.Data.DataSet data_5 = this.GetDataFromService(sql_5, GetMd5Hash(sql_5));
+        object[] parms = data.Tables[0].Rows[0].ItemArray;
+        Common.ConvertExtraHTMLTagsFromData(ref parms);
+        string sql_report = this.GetSql_select_ver_report(report_seq_no);
+        System.Data.DataSet data_report = this.GetDataFromService(sql_report, GetMd5Hash(sql_report));
+        object[] parms_report = data_report.Tables[0].Rows[0].ItemArray;
+        Common.ConvertExtraHTMLTagsFromData(ref parms_report);
+        string sql_inspec = this.GetSql_select_ver_inspec(report_seq_no);
+        System.Data.DataSet data_inspec = this.GetDataFromService(sql_inspec, GetMd5Hash(sql_inspec));
         // Four blank rows always come right after the header and before the recorded visits.
         System.Text.StringBuilder InspecReport = new System.Text.StringBuilder(CreateVerInspecListBeginRecord());
         InspecReport.Append(CreateVerInspecListEmptyRecord());
         InspecReport.Append(CreateVerInspecListEmptyRecord());
         InspecReport.Append(CreateVerInspecListEmptyRecord());
         InspecReport.Append(CreateVerInspecListEmptyRecord());
-        for (int i = 0; (i < data_5.Tables[0].Rows.Count); i++)
+        for (int i = 0; (i < data_inspec.Tables[0].Rows.Count); i++)
         {
-            object[] parms_6 = data_5.Tables[0].Rows[i].ItemArray;
-            Common.ConvertExtraHTMLTagsFromData(ref parms_6);
+            object[] parms_inspec = data_inspec.Tables[0].Rows[i].ItemArray;
+            Common.ConvertExtraHTMLTagsFromData(ref parms_inspec);
             string combatName = "&nbsp;";
             string combatAmount = "&nbsp;";
-            string sql_7 = this.GetSql_select_ver_combat(parms_6[0].ToString());
-            System.Data.DataSet data_7 = this.GetDataFromService(sql_7, GetMd5Hash(sql_7));
+            string sql_combat = this.GetSql_select_ver_combat(parms_inspec[0].ToString());
+            System.Data.DataSet data_combat = this.GetDataFromService(sql_combat, GetMd5Hash(sql_combat));
             // Each treatment of a visit goes on its own line inside one cell, and names and
             // amounts get one line each so they stay aligned. For treatments "A" at 0.5 and "B"
             // with no amount, the cells read "A<br />B" and "0.5 kg.<br />&nbsp;".
-            if ((data_7.Tables[0].Rows.Count > 0))
+            if ((data_combat.Tables[0].Rows.Count > 0))
             {
-                object[] parms_first = data_7.Tables[0].Rows[0].ItemArray;
-                Common.ConvertExtraHTMLTagsFromData(ref parms_first);
-                combatName = parms_first[0].ToString();
-                combatAmount = this.GetCombatAmount(parms_first[1].ToString());
+                object[] parms_first_combat = data_combat.Tables[0].Rows[0].ItemArray;
+                Common.ConvertExtraHTMLTagsFromData(ref parms_first_combat);
+                combatName = parms_first_combat[0].ToString();
+                combatAmount = this.GetCombatAmount(parms_first_combat[1].ToString());
             }
-            for (int j = 1; (j < data_7.Tables[0].Rows.Count); j++)
+            for (int j = 1; (j < data_combat.Tables[0].Rows.Count); j++)
             {
-                object[] parms_8 = data_7.Tables[0].Rows[j].ItemArray;
-                Common.ConvertExtraHTMLTagsFromData(ref parms_8);
-                combatName = (combatName + ("<br />" + parms_8[0].ToString()));
-                combatAmount = (combatAmount + ("<br />" + this.GetCombatAmount(parms_8[1].ToString())));
+                object[] parms_combat = data_combat.Tables[0].Rows[j].ItemArray;
+                Common.ConvertExtraHTMLTagsFromData(ref parms_combat);
+                combatName = (combatName + ("<br />" + parms_combat[0].ToString()));
+                combatAmount = (combatAmount + ("<br />" + this.GetCombatAmount(parms_combat[1].ToString())));
             }
-            InspecReport.Append(CreateVerInspecListRecord(parms_6, combatName, combatAmount));
+            InspecReport.Append(CreateVerInspecListRecord(parms_inspec, combatName, combatAmount));
         }
         InspecReport.Append(CreateVerInspecListEndRecord());
-        return (CreateSiteRecord(parms_1)
-                    + (CreateVerReportRecord(parms_4) + InspecReport));
+        return (CreateSiteRecord(parms)
+                    + (CreateVerReportRecord(parms_report) + InspecReport));
     }
     
     private string GetTotalInspec()
@@ -641,12 +640,11 @@ public class Print : System.Web.UI.Page, IRequiresSessionState
         {
             str_com_sep = (str_com_sep + ("," + SqlNumber(report_seq_no[i])));
         }
-        string local_ = "\'";
         string date;
         string user_id;
         // report_printed_date uses the database clock via GETDATE(), while "changed" is the web
         // server's local date as a 'yyyy-MM-dd' literal with no time part.
-        date = (local_ + (DateTime.Now.ToString("yyyy-MM-dd") + "\'"));
+        date = ("\'" + (DateTime.Now.ToString("yyyy-MM-dd") + "\'"));
         // Every update from this page is recorded as changed by 'WEB'.
         user_id = "\'WEB\'";
         return (("UPDATE ver_report SET ver_report.report_printed_date = GETDATE(), ver_report.changed = " +
