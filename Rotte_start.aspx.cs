@@ -1056,7 +1056,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
         // Convert the input string to a byte array and compute the hash.
         byte[] data = md5Hasher.ComputeHash(Encoding.ASCII.GetBytes(input + secret));
 
-        // Create a new Stringbuilder to collect the bytes
+        // Create a new StringBuilder to collect the bytes
         // and create a string.
         StringBuilder sBuilder = new StringBuilder();
 
@@ -1370,8 +1370,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
     /// <returns></returns>
     private string GetPrint(string arguments)
     {
-        string print_all_arguments = arguments;
-        string[] print_all_param = print_all_arguments.Split('\t');
+        string[] print_all_param = arguments.Split('\t');
 
         string[] print_site_seq_no_array = new string[print_all_param.Length - 1];
         string[] print_report_seq_no_array = new string[print_all_param.Length - 1];
@@ -1397,10 +1396,8 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
     /// <returns></returns>
     private string GetAssignToMe(string arguments)
     {
-        string arguments_report_seq_no = arguments;
-
         // split passed string
-        string[] argumentsArr = arguments_report_seq_no.Split('\t');
+        string[] argumentsArr = arguments.Split('\t');
         string report_seq_no_all = argumentsArr[1].Split('#')[2];
 
         for (int i = 2; i < argumentsArr.Length; i++)
@@ -1437,10 +1434,8 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
     /// <returns></returns>
     private string GetAssignTo(string arguments)
     {
-        string arguments_report_seq_no = arguments;
-
         // split passed string
-        string[] argumentsArr = arguments_report_seq_no.Split('\t');
+        string[] argumentsArr = arguments.Split('\t');
         string report_seq_no_all = argumentsArr[1].Split('#')[2];
 
         for (int i = 2; i < argumentsArr.Length; i++)
@@ -1455,8 +1450,8 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
         }
 
         // tjek om der er en afsluttet anmeldelse i markeringen
-        string sql_checkOpenReports = "select count(*) from ver_report where coalesce(closed, '0') = '1' and report_seq_no in (" + report_seq_no_all + ")";
-        int numberOfClosedReports = int.Parse(GetDataFromService(sql_checkOpenReports, GetMd5Hash(sql_checkOpenReports)).Tables[0].Rows[0].ItemArray[0].ToString());
+        string sql_countClosedReports = "select count(*) from ver_report where coalesce(closed, '0') = '1' and report_seq_no in (" + report_seq_no_all + ")";
+        int numberOfClosedReports = int.Parse(GetDataFromService(sql_countClosedReports, GetMd5Hash(sql_countClosedReports)).Tables[0].Rows[0].ItemArray[0].ToString());
 
         if (numberOfClosedReports > 0)
         {
@@ -1490,8 +1485,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
     /// <returns></returns>
     private string GetMap(string arguments)
     {
-        string map_all_arguments = arguments;
-        string[] map_all_param = map_all_arguments.Split('\t');
+        string[] map_all_param = arguments.Split('\t');
 
         string[] map_site_seq_no_array = new string[map_all_param.Length - 1];
         string[] map_report_seq_no_array = new string[map_all_param.Length - 1];
@@ -1543,23 +1537,23 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
     /// <returns></returns>
     private bool IsReportValid(string site_seq_no, string report_seq_no, string infect_type_id, string infect_cause_type_id, string trap_type, string combat_type_id, string amount, string exam_type_id, string rh_IngenRoegProeveAarsag_Id, out Exception reportEx)
     {
-        ValidateReport iseValidate = new ValidateReport();
+        ValidateReport validateReport = new ValidateReport();
 
         // hent data til validering
         string[] sql = new string[4];
-        sql[0] = iseValidate.GetSql_select_report_validate_report(report_seq_no);
-        sql[1] = iseValidate.GetSql_select_inspec_validate_report(report_seq_no);
-        sql[2] = iseValidate.GetSql_select_combat_validate_report(report_seq_no);
-        sql[3] = iseValidate.GetSql_select_quick_validate_report(infect_type_id, infect_cause_type_id, trap_type, combat_type_id, exam_type_id);
+        sql[0] = validateReport.GetSql_select_report_validate_report(report_seq_no);
+        sql[1] = validateReport.GetSql_select_inspec_validate_report(report_seq_no);
+        sql[2] = validateReport.GetSql_select_combat_validate_report(report_seq_no);
+        sql[3] = validateReport.GetSql_select_quick_validate_report(infect_type_id, infect_cause_type_id, trap_type, combat_type_id, exam_type_id);
 
-        string sqlKey = "";
+        string allSql = "";
         foreach (string item in sql)
         {
-            sqlKey += item;
+            allSql += item;
         }
-        DataSet ds = GetMultipleDataFromService(sql, GetMd5Hash(sqlKey));
+        DataSet ds = GetMultipleDataFromService(sql, GetMd5Hash(allSql));
 
-        return iseValidate.IsReportValid_QuickInspec(ds, amount, rh_IngenRoegProeveAarsag_Id, out reportEx);
+        return validateReport.IsReportValid_QuickInspec(ds, amount, rh_IngenRoegProeveAarsag_Id, out reportEx);
     }
 
     /// <summary>
@@ -1593,10 +1587,8 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
     /// <returns></returns>
     private string GetInitializeQuickInspection(string arguments)
     {
-        string site_report_seq_no = arguments;
-
         // split passed string
-        string[] argumentsArr = site_report_seq_no.Split('\t');
+        string[] argumentsArr = arguments.Split('\t');
 
         // the numbers are placed directly in the SQL
         if (!IsNumericSqlValue(argumentsArr[0]) || !IsNumericSqlValue(argumentsArr[1]))
@@ -1628,8 +1620,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
     /// <returns></returns>
     private string GetSaveQuickInspection(string arguments)
     {
-        string input = arguments;
-        input = CleanString(input);
+        string input = CleanString(arguments);
 
         string[] param = input.Split('\t');
 
@@ -1663,20 +1654,20 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
             // if report is to be closed - set type and validate
             if (param[11].Equals("1"))
             {
-                ValidateReport iseValidate = new ValidateReport();
+                ValidateReport validateReport = new ValidateReport();
 
                 Exception reportEx;
                 // throw exception if the report is not valid
                 if (!IsReportValid(Session["quickInspectionSite_seq_no"].ToString(), Session["quickInspectionReport_seq_no"].ToString(), param[4], param[12], param[8], param[6], param[7], param[10], param[15], out reportEx))
                 {
-                    return String.Format(iseValidate.Message_ValidationFailed, reportEx.Message);
+                    return String.Format(validateReport.Message_ValidationFailed, reportEx.Message);
                 }
 
                 // set extId
                 extId = "COALESCE(ext_id, 'Not set')";
 
-                // create sfc_queeitem
-                sqlRhInt = iseValidate.GetSql_insert_sfc_queueitem(Session["quickInspectionReport_seq_no"].ToString());
+                // create sfc_queueitem
+                sqlRhInt = validateReport.GetSql_insert_sfc_queueitem(Session["quickInspectionReport_seq_no"].ToString());
             }
         }
 
@@ -1711,9 +1702,6 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
         string sql0 = "UPDATE ver_report SET closed = '1', closed_date = '" + DateTime.Now.ToString("yyyy-MM-dd") + "', responsible_userid = '" + Session["user"].ToString() + "', ext_id = " + extId + ", rh_Bekaempelsesudfoerende_Id = (select rh_Bekaempelsesudfoerende_Id from ver_login where userid = '" + Session["user"].ToString() + "'), changed = " + auditChanged + ", changed_by = " + auditChangedBy + " WHERE report_seq_no = " + report_seq_no;
 
         // ver_inspec
-        string inspec_seq_no2 = inspec_seq_no;
-        string inspec_seq_no3 = inspec_seq_no;
-        string report_seq_no2 = report_seq_no;
         string inspec_date = "'" + param[0].Substring(6, 4) + "-" + param[0].Substring(3, 2) + "-" + param[0].Substring(0, 2) + "'";
         string inspec_time = "NULL";
         string executed = "'1'";
@@ -1765,15 +1753,15 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
         {
             depot = "'0'";
         }
-        string sql2 = "INSERT INTO ver_combat (combat_seq_no, insp_seq_no, combat_type_id, amount, depot, no_of_depot, type_trap, no_traps_set, comments, created, created_by) VALUES (" + combat_seq_no + ", " + inspec_seq_no2 + ", " + combat_type_id + ", " + amount + ", " + depot + ", " + no_of_depot + ", " + type_trap + ", " + no_trap_set + ", " + combat_comments + ", " + auditCreated + ", " + auditCreatedBy + ")";
+        string sql2 = "INSERT INTO ver_combat (combat_seq_no, insp_seq_no, combat_type_id, amount, depot, no_of_depot, type_trap, no_traps_set, comments, created, created_by) VALUES (" + combat_seq_no + ", " + inspec_seq_no + ", " + combat_type_id + ", " + amount + ", " + depot + ", " + no_of_depot + ", " + type_trap + ", " + no_trap_set + ", " + combat_comments + ", " + auditCreated + ", " + auditCreatedBy + ")";
         
         // ver_exam
         string exam_type_id = "'" + param[10] + "'";
-        string sql3 = "INSERT INTO ver_exam (insp_seq_no, exam_type_id, created, created_by) VALUES (" + inspec_seq_no3 + ", " + exam_type_id + ", " + auditCreated + ", " + auditCreatedBy + ")";
+        string sql3 = "INSERT INTO ver_exam (insp_seq_no, exam_type_id, created, created_by) VALUES (" + inspec_seq_no + ", " + exam_type_id + ", " + auditCreated + ", " + auditCreatedBy + ")";
         
         // insert into relevante table
         string[] sql;
-        string sqlKey;
+        string hash;
 
         // quick inspect insert (closed)
         if (param[11].Equals("1"))
@@ -1786,7 +1774,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
                 sql[1] = sql0;
                 sql[2] = sql1;
                 sql[3] = sql2;
-                sqlKey = GetMd5Hash(sqlRhEjendomstype + sql0 + sql1 + sql2);
+                hash = GetMd5Hash(sqlRhEjendomstype + sql0 + sql1 + sql2);
             }
             // exam to be done
             else
@@ -1797,7 +1785,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
                 sql[2] = sql1;
                 sql[3] = sql2;
                 sql[4] = sql3;
-                sqlKey = GetMd5Hash(sqlRhEjendomstype + sql0 + sql1 + sql2 + sql3);
+                hash = GetMd5Hash(sqlRhEjendomstype + sql0 + sql1 + sql2 + sql3);
             }
         }
         // quick inspect insert (keeps open)
@@ -1810,7 +1798,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
                 sql[0] = sqlRhEjendomstype;
                 sql[1] = sql1;
                 sql[2] = sql2;
-                sqlKey = GetMd5Hash(sqlRhEjendomstype + sql1 + sql2);
+                hash = GetMd5Hash(sqlRhEjendomstype + sql1 + sql2);
             }
             // exam to be done
             else
@@ -1820,11 +1808,11 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
                 sql[1] = sql1;
                 sql[2] = sql2;
                 sql[3] = sql3;
-                sqlKey = GetMd5Hash(sqlRhEjendomstype + sql1 + sql2 + sql3);
+                hash = GetMd5Hash(sqlRhEjendomstype + sql1 + sql2 + sql3);
             }
         }
         // UPDATE INSERT WS
-        int result = SetMultipleDataToService(sql, sqlKey);
+        int result = SetMultipleDataToService(sql, hash);
 
         if (result < 0)
         {
@@ -2050,7 +2038,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
             if (char.IsLetter(input[i]) || char.IsNumber(input[i]) || char.IsWhiteSpace(input[i]) || char.IsPunctuation(input[i]))
             {
                 // no ' in string
-                if (input[i] != char.Parse("'") && input[i]  != char.Parse("¿"))
+                if (input[i] != '\'' && input[i]  != '¿')
                 {
                     cleanedString += input[i];
                 }
@@ -2061,7 +2049,8 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
     }
 
     /// <summary>
-    /// Checks that a value only holds digits and separators, so it can be placed in SQL as a number.
+    /// Checks that a value is a list of columns, numbers, CONVERT or COALESCE calls, each with an
+    /// optional ASC or DESC, so it can be placed in SQL as an ORDER BY expression.
     /// </summary>
     /// <param name="input">The input.</param>
     /// <returns></returns>
@@ -2096,7 +2085,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
         return true;
     }
 
-    #region ICallBackEventHandler implementation
+    #region ICallbackEventHandler implementation
 
     void ICallbackEventHandler.RaiseCallbackEvent(string eventArgument)
     {
@@ -2302,7 +2291,7 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
             if (Session["listArguments"] != null)
             {
                 string arguments = Session["listArguments"].ToString();
-                string[] concatArgument = arguments.Split('\t');
+                string[] argumentsArr = arguments.Split('\t');
 
                 // open list
                 div_liste_box.Attributes.Add("style", "display:block;");
@@ -2311,22 +2300,22 @@ public partial class Rotte_start : System.Web.UI.Page, System.Web.UI.ICallbackEv
                 div_anmeldelser.InnerHtml = list[1];
 
                 // set check boxes
-                DropDownList_District.Text = concatArgument[2];
-                DropDownList_Firm.Text = concatArgument[3];
-                TextBox_PostalCode.Text = concatArgument[4];
-                TextBox_Address.Text = concatArgument[5];
-                TextBox_DateFrom.Text = concatArgument[6];
-                TextBox_DateTo.Text = concatArgument[7];
-                DropDownList_District_List.Text = concatArgument[8];
-                DropDownList_Firm_List.Text = concatArgument[9];
-                DropDownList_Zone_List.Text = concatArgument[10];
-                if (concatArgument[11] == "1")
+                DropDownList_District.Text = argumentsArr[2];
+                DropDownList_Firm.Text = argumentsArr[3];
+                TextBox_PostalCode.Text = argumentsArr[4];
+                TextBox_Address.Text = argumentsArr[5];
+                TextBox_DateFrom.Text = argumentsArr[6];
+                TextBox_DateTo.Text = argumentsArr[7];
+                DropDownList_District_List.Text = argumentsArr[8];
+                DropDownList_Firm_List.Text = argumentsArr[9];
+                DropDownList_Zone_List.Text = argumentsArr[10];
+                if (argumentsArr[11] == "1")
                 {
                     CheckBox_ShowAll.Checked = true;
                 }
 
                 // on "adresse" click hide print icon
-                if (concatArgument[0].Equals("Adresse"))
+                if (argumentsArr[0].Equals("Adresse"))
                 {
                     div_Button_PrintSelected.Attributes.Add("style", "float:left; display:none;");
                 }
