@@ -144,7 +144,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
 
         private string GetSql_insert_rat_campaign(string a_site_seq_no, string a_visit_date, string a_init, string a_visit_outcome, string a_comments)
         {
-            string a_camp_seq_no = GetSeqNoFromService("rat_campaign", GetMd5Hash("rat_campaign"));
+            string camp_seq_no = GetSeqNoFromService("rat_campaign", GetMd5Hash("rat_campaign"));
             string site_seq_no = ToSqlNumber(a_site_seq_no);
             string visit_date = "'" + EscapeSqlString(a_visit_date) + "'";
             string init = "'" + EscapeSqlString(a_init) + "'";
@@ -155,7 +155,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
 
             string sql = "INSERT INTO rat_campaign(camp_seq_no, site_seq_no, visit_date, init, visit_outcome, comments, created, created_by) "
                 + "VALUES( "
-                + a_camp_seq_no + ", "
+                + camp_seq_no + ", "
                 + site_seq_no + ", "
                 + visit_date + ", "
                 + init + ", "
@@ -295,8 +295,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
 
     private string GetCampaign(string sql)
     {
-        string hash = GetMd5Hash(sql);
-        DataSet ds = GetDataFromService(sql, hash);
+        DataSet ds = GetDataFromService(sql, GetMd5Hash(sql));
         if (ds.DataSetName == "ERROR")
         {
             return "ERROR";
@@ -319,8 +318,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
 
     private string GetCampaignNew(string sql)
     {
-        string hash = GetMd5Hash(sql);
-        DataSet ds = GetDataFromService(sql, hash);
+        DataSet ds = GetDataFromService(sql, GetMd5Hash(sql));
         if (ds.DataSetName == "ERROR")
         {
             return "ERROR";
@@ -344,14 +342,12 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
 
     private void CreateCampaignNew(string sql)
     {
-        string hash = GetMd5Hash(sql);
-        SetDataToService(sql, hash);
+        SetDataToService(sql, GetMd5Hash(sql));
     }
 
     private void UpdateCampaign(string sql)
     {
-        string hash = GetMd5Hash(sql);
-        SetDataToService(sql, hash);
+        SetDataToService(sql, GetMd5Hash(sql));
     }
 
     private void PopulateDropDownList(DropDownList dropDownList, string sql, bool includeAll, bool includeNone) 
@@ -371,8 +367,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
             for (int x = 0; x < ds.Tables[0].Rows.Count; x++)
             {
                 object[] parms = ds.Tables[0].Rows[x].ItemArray;
-                ListItem listItem = new ListItem(parms[0].ToString(), parms[1].ToString());
-                dropDownList.Items.Add(listItem);
+                dropDownList.Items.Add(new ListItem(parms[0].ToString(), parms[1].ToString()));
             }
         }
 
@@ -597,9 +592,9 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
 
     private string GetWebSetting(string settings_code)
     {
-        string GetWebSetting = "SELECT settings_value FROM web_settings WHERE module_code = 'ROTTER' AND settings_code = '" + settings_code + "'";
+        string sql = "SELECT settings_value FROM web_settings WHERE module_code = 'ROTTER' AND settings_code = '" + settings_code + "'";
         
-        return GetDataFromService(GetWebSetting, GetMd5Hash(GetWebSetting)).Tables[0].Rows[0].ItemArray[0].ToString();
+        return GetDataFromService(sql, GetMd5Hash(sql)).Tables[0].Rows[0].ItemArray[0].ToString();
     }
 
     private void SetProgVers()
@@ -762,9 +757,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
 
         //Return list after camprec has been updated.
         parms = Session["campaignListArguments"].ToString().Split('\t');
-        string list = CreateList(GetSql_select_adresse(parms[0], parms[1], parms[2], parms[3], parms[4], parms[5], parms[6]), CreateHeader_Default(parms[0]), RecordMethod.Default);
-
-        return list;
+        return CreateList(GetSql_select_adresse(parms[0], parms[1], parms[2], parms[3], parms[4], parms[5], parms[6]), CreateHeader_Default(parms[0]), RecordMethod.Default);
     }
     #endregion
 
@@ -801,25 +794,25 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
         string combat_seq_no = seqNoArray[2];
 
         // report & inspection
-        string comment = "'" + parms[1] + "'";
+        string init = "'" + parms[1] + "'";
         
         // r_ & i_
-        string created_by = "'Oprettet via Kampagne den " + DateTime.Now.ToString("dd-MM-yyyy HH:mm") + "'";
+        string comments = "'Oprettet via Kampagne den " + DateTime.Now.ToString("dd-MM-yyyy HH:mm") + "'";
         // r_created & i_created
         string created = "'" + DateTime.Now.ToString("yyyy-MM-dd") + "'";
         // r_created_by & i_created_by
-        string source = "'WEB'";
+        string created_by = "'WEB'";
 
         if (parms[1].Length == 0)
         {
-            comment = "NULL";
+            init = "NULL";
         }
             
 
         /*** Current site data ***/
 
-        string GetSql_select_site = "SELECT ekomnr, eejdnr, house_no_1, house_no_2, road_code FROM site WHERE site_seq_no = " + site_seq_no;
-        object[] site_selectParms = GetDataFromService(GetSql_select_site, GetMd5Hash(GetSql_select_site)).Tables[0].Rows[0].ItemArray;
+        string sql_select_site = "SELECT ekomnr, eejdnr, house_no_1, house_no_2, road_code FROM site WHERE site_seq_no = " + site_seq_no;
+        object[] site_selectParms = GetDataFromService(sql_select_site, GetMd5Hash(sql_select_site)).Tables[0].Rows[0].ItemArray;
 
         // r_
         string building_no_1 = "'" + site_selectParms[0].ToString() + "'";
@@ -845,11 +838,11 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
         // r_
         string name_type = "'a'"; 
         // r_
-        string type_id = "'" + parms[10] + "'";
+        string closed = "'" + parms[10] + "'";
         // r_
-        string site_type_id = "(SELECT TOP 1 COALESCE(ver_types.type_id, '01') FROM ver_types WHERE ver_types.systype = '0' AND ver_types.web_default = '1')";
+        string type_id = "(SELECT TOP 1 COALESCE(ver_types.type_id, '01') FROM ver_types WHERE ver_types.systype = '0' AND ver_types.web_default = '1')";
         // r_
-        string site_type_id_override = "(CASE WHEN (SELECT report_active FROM ver_sitetype WHERE site_type_id = '" + parms[3] + "') = '0' THEN COALESCE((SELECT site_type_id FROM ver_sitetype WHERE web_default = '1'), '01') ELSE '" + parms[3] + "' END)";
+        string site_type_id = "(CASE WHEN (SELECT report_active FROM ver_sitetype WHERE site_type_id = '" + parms[3] + "') = '0' THEN COALESCE((SELECT site_type_id FROM ver_sitetype WHERE web_default = '1'), '01') ELSE '" + parms[3] + "' END)";
         // r_
         string name = "(SELECT namefirm FROM ver_login WHERE userid = '" + Session["user"].ToString() + "')";
         // r_
@@ -861,7 +854,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
         // r_
         string responsible_userid = "'" + Session["user"].ToString() + "'";
 
-        string GetSql_insert_report = "INSERT INTO ver_report "
+        string sql_insert_report = "INSERT INTO ver_report "
             + "(report_seq_no, site_seq_no, building_no_1, building_no_2, house_no_1, house_no_2, road_code, report_date, report_time, init, name_type, closed, type_id, site_type_id, comments, name, telephone, email, contact_informer, responsible_userid, created, created_by) "
             + "SELECT "
             + report_seq_no + ", "
@@ -873,19 +866,19 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
             + road_code + ", "
             + report_date + ", "
             + report_time + ", "
-            + comment + ", "
+            + init + ", "
             + name_type  + ", "
+            + closed  + ", "
             + type_id  + ", "
-            + site_type_id  + ", "
-            + site_type_id_override + ", "
-            + created_by + ", "
+            + site_type_id + ", "
+            + comments + ", "
             + name + ", "
             + telephone + ", "
             + email + ", "
             + contact_informer + ", "
             + responsible_userid + ", "
             + created + ", "
-            + source;
+            + created_by;
             
         /*** Default inspection data ***/
 
@@ -910,7 +903,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
         // i_
         string sewer_defect = "'" + parms[5] + "'";
 
-        string GetSql_insert_inspection = "INSERT INTO ver_inspec( "
+        string sql_insert_inspection = "INSERT INTO ver_inspec( "
             + "insp_seq_no, report_seq_no, inspec_date, inspec_time, executed, nobody_home, type_id, site_type_id, infect_type_id, init, guide, enforce_wanted, sewer_defect, comments, created, created_by) "
             + "SELECT "
             + insp_seq_no + ", "
@@ -922,13 +915,13 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
             + type_id_ins + ", "
             + site_type_id_ins + ", "
             + infect_type_id + ", "
-            + comment + ", "
+            + init + ", "
             + guide + ", "
             + enforce_wanted + ", "
             + sewer_defect + ", "
-            + created_by + ", "
+            + comments + ", "
             + created + ", "
-            + source;
+            + created_by;
 
         /*** Default combat data ***/
 
@@ -945,7 +938,7 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
         // c_
         string no_traps_set = "NULL";
 
-        string GetSql_insert_combat = "INSERT INTO ver_combat (combat_seq_no, insp_seq_no, combat_type_id, amount, depot, no_of_depot, type_trap, no_traps_set, comments, created, created_by) " +
+        string sql_insert_combat = "INSERT INTO ver_combat (combat_seq_no, insp_seq_no, combat_type_id, amount, depot, no_of_depot, type_trap, no_traps_set, comments, created, created_by) " +
                                       "VALUES (" +
                                       combat_seq_no + ", " +
                                       insp_seq_no + ", " +
@@ -955,25 +948,25 @@ public partial class Kampagne : System.Web.UI.Page, System.Web.SessionState.IReq
                                       no_of_depot + ", " +
                                       type_trap + ", " +
                                       no_traps_set + ", " +
-                                      created_by + ", " +
+                                      comments + ", " +
                                       created + ", " +
-                                      source + ")";
+                                      created_by + ")";
 
         /*** Default exam data ***/
         string exam_type_id = "'" + parms[9] + "'";
-        string GetSql_insert_exam = "INSERT INTO ver_exam (insp_seq_no, exam_type_id, created, created_by) " +
+        string sql_insert_exam = "INSERT INTO ver_exam (insp_seq_no, exam_type_id, created, created_by) " +
                                       "VALUES (" +
                                       insp_seq_no + ", " +
                                       exam_type_id + ", " +
                                       created + ", " +
-                                      source + ")";
-        string[] sql_query = { GetSql_insert_report, GetSql_insert_inspection, GetSql_insert_combat };
-        string hash = GetMd5Hash( GetSql_insert_report + GetSql_insert_inspection + GetSql_insert_combat );
+                                      created_by + ")";
+        string[] sql_query = { sql_insert_report, sql_insert_inspection, sql_insert_combat };
+        string hash = GetMd5Hash( sql_insert_report + sql_insert_inspection + sql_insert_combat );
 
         if (!parms[9].Equals("Ingen"))
         {
-            sql_query = new string[] { GetSql_insert_report, GetSql_insert_inspection, GetSql_insert_combat, GetSql_insert_exam };
-            hash = GetMd5Hash( GetSql_insert_report + GetSql_insert_inspection + GetSql_insert_combat + GetSql_insert_exam );
+            sql_query = new string[] { sql_insert_report, sql_insert_inspection, sql_insert_combat, sql_insert_exam };
+            hash = GetMd5Hash( sql_insert_report + sql_insert_inspection + sql_insert_combat + sql_insert_exam );
         }
 
         int setResult = SetMultipleDataToService(sql_query, hash);

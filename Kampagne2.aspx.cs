@@ -544,7 +544,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         {
             if (char.IsLetter(input[i]) || char.IsNumber(input[i]) || char.IsWhiteSpace(input[i]) || char.IsPunctuation(input[i]))
             {
-                if ((input[i] != char.Parse("'")) && (input[i] != char.Parse("¿"))) { filtered += input[i]; }
+                if ((input[i] != '\'') && (input[i] != '¿')) { filtered += input[i]; }
             }
         }
         return filtered;
