@@ -126,8 +126,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
 
     private string GetSql_update_rat_sites_Ejendomstype(string[] site_seq_no_list)
     {
-        string one_site_seq_no = String.Join(",", site_seq_no_list);
-        return "update rat_site set rh_Ejendomstype_Id = 1 where site_seq_no in (" + one_site_seq_no + ")";
+        return "update rat_site set rh_Ejendomstype_Id = 1 where site_seq_no in (" + String.Join(",", site_seq_no_list) + ")";
     }
 
     #endregion 
@@ -257,8 +256,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
 
     private string GetCampaignNew(string sql)
     {
-        string md5Hash = GetMd5Hash(sql);
-        DataSet dataSet = GetDataFromService(sql, md5Hash);
+        DataSet dataSet = GetDataFromService(sql, GetMd5Hash(sql));
         if (dataSet.DataSetName == "ERROR") { return "ERROR"; }
         if (dataSet.Tables[0].Rows.Count == 0) { return "ERROR"; }
         object[] parms = dataSet.Tables[0].Rows[0].ItemArray;
@@ -634,8 +632,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
     private string GetNewCampaign(string arguments)
     {
         string[] splitargs = arguments.Split('\t');
-        string sql = GetSql_select_kampagneNew(splitargs[0]);
-        return GetCampaignNew(sql);
+        return GetCampaignNew(GetSql_select_kampagneNew(splitargs[0]));
     }
 
     //GetCreateCampaign
@@ -670,7 +667,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         else { splitargs[2] = "1"; }
 
         bool validateReport = false;
-        string reportDateCampaignQuickInspection = "NULL";
+        string ext_id = "NULL";
 
         if (Session["RHIntegrationEnabled"].ToString() == "true" && splitargs[11].Equals("1"))
         {
@@ -680,7 +677,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
                 ValidateReport vr = new ValidateReport();
                 return String.Format(vr.Message_ValidationFailed, reportEx.Message);
             }
-            reportDateCampaignQuickInspection = "'Not set'";
+            ext_id = "'Not set'";
             validateReport = true;
         }
 
@@ -719,8 +716,8 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         string report_time = "NULL";
         string name_type = "'a'";
 
-        string type_id = "'" + splitargs[11] + "'";
-        string type_id_sql = "(SELECT TOP 1 ver_types.type_id FROM ver_types WHERE ver_types.systype = '0' AND ver_types.web_default = '1')";
+        string closed = "'" + splitargs[11] + "'";
+        string type_id = "(SELECT TOP 1 ver_types.type_id FROM ver_types WHERE ver_types.systype = '0' AND ver_types.web_default = '1')";
         string site_type_id = "(CASE WHEN (SELECT report_active FROM ver_sitetype WHERE site_type_id = '" + splitargs[3] + "') = '0' THEN " +
                               "COALESCE((SELECT site_type_id FROM ver_sitetype WHERE web_default = '1'), '01') ELSE '" + splitargs[3] + "' END)";
         string comments = "'" + Session["campaign_comments"].ToString() + "'";
@@ -729,7 +726,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         string mobile_phone = "NULL";
 
         string email = "NULL";
-        string closed = "'0'";
+        string contact_informer = "'0'";
 
         string responsible_userid = "'" + Session["user"].ToString() + "'";
         string rh_BekaempelsesudfoerendeId = "(select rh_Bekaempelsesudfoerende_Id from ver_login where userid = '" + Session["user"].ToString() + "')";
@@ -739,9 +736,9 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
 
         if (siteInfo[6].ToString().Length > 0)
         {
-            string contact_informer = siteInfo[5].ToString() + " (" + siteInfo[6].ToString() + ")";
-            if (contact_informer.Length > 60) { contact_informer = contact_informer.Substring(0, 60); }
-            name = "'" + contact_informer.Replace("'", "''") + "'";
+            string informer_name = siteInfo[5].ToString() + " (" + siteInfo[6].ToString() + ")";
+            if (informer_name.Length > 60) { informer_name = informer_name.Substring(0, 60); }
+            name = "'" + informer_name.Replace("'", "''") + "'";
         }
         if (siteInfo[7].ToString().Length > 0) { telephone = "'" + siteInfo[7].ToString().Replace("'", "''") + "'"; }
         if (siteInfo[8].ToString().Length > 0) { mobile_phone = "'" + siteInfo[8].ToString().Replace("'", "''") + "'"; }
@@ -753,14 +750,14 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         "house_no_2, road_code, report_date, report_time, init, name_type, closed, type_id, site_type_id, comments, name, " +
         "telephone, mobile_phone, email, contact_informer, responsible_userid, ext_id, closed_date, rh_Bekaempelsesudfoerende_Id, created, created_by) " +
         "SELECT " + report_seq_no + ", " + siteSeqNo + ", " + campSeqNo + ", " + ekomnr + ", " + eejdnr + ", " + house_no_1 + ", " +
-        house_no_2 + ", " + road_code + ", " + report_date + ", " + report_time + ", " + init + ", " + name_type + ", " + type_id + ", " +
-        type_id_sql + ", " + site_type_id + ", " + comments + ", " + name + ", " + telephone + ", " + mobile_phone + ", " + email + ", " +
-        closed + ", " + responsible_userid + ", " + reportDateCampaignQuickInspection + ", " + closedDate + ", " + rh_BekaempelsesudfoerendeId + ", " + created + ", " + created_by;
+        house_no_2 + ", " + road_code + ", " + report_date + ", " + report_time + ", " + init + ", " + name_type + ", " + closed + ", " +
+        type_id + ", " + site_type_id + ", " + comments + ", " + name + ", " + telephone + ", " + mobile_phone + ", " + email + ", " +
+        contact_informer + ", " + responsible_userid + ", " + ext_id + ", " + closedDate + ", " + rh_BekaempelsesudfoerendeId + ", " + created + ", " + created_by;
 
         string inspec_date = "'" + splitargs[0].Substring(6, 4) +
                       "-" + splitargs[0].Substring(3, 2) +
                       "-" + splitargs[0].Substring(0, 2) + "'";
-        string execute = "NULL";
+        string inspec_time = "NULL";
         string executed = "'1'";
         string nobody_home = "'" + splitargs[2] + "'";
 
@@ -779,27 +776,27 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
 
         string sql_ver_inspec = "INSERT INTO ver_inspec( insp_seq_no, report_seq_no, inspec_date, inspec_time, executed, nobody_home, type_id, site_type_id, infect_type_id, init, guide, enforce_wanted, sewer_defect, " +
               "infect_cause_type_id, resident_informed_of_poison, comments, rh_IngenRoegProeveAarsag_Id, created, created_by) " +
-              "SELECT " + insp_seq_no + ", " + report_seq_no + ", " + inspec_date + ", " + execute + ", " + executed + ", " + nobody_home + ", " +
+              "SELECT " + insp_seq_no + ", " + report_seq_no + ", " + inspec_date + ", " + inspec_time + ", " + executed + ", " + nobody_home + ", " +
               form_type + ", " + site_type + ", " + infect_type + ", " + init + ", " + guide + ", " + enforce_wanted + ", " + sewer_defect + ", " +
               infect_cause + ", " + resident_informed_of_poison + ", " + inspec_comments + ", " + rh_IngenRoegProeveAarsag + ", " + created + ", " + created_by;
 
 
 
-        string trap_type = "'" + splitargs[6] + "'";
+        string combat_type_id = "'" + splitargs[6] + "'";
         string amount = KeepNumber(splitargs[7].Replace(",", "."));
         string depot = "'1'";
         string no_of_depot = KeepNumber(splitargs[16]);
-        string combat_type_id = "'" + splitargs[8] + "'";
-        string combat_amount = KeepNumber(splitargs[9]);
-        string no_traps_set = "NULL";
-        if (splitargs[9].Length == 0) { combat_amount = "NULL"; }
+        string type_trap = "'" + splitargs[8] + "'";
+        string no_traps_set = KeepNumber(splitargs[9]);
+        string combat_comments = "NULL";
+        if (splitargs[9].Length == 0) { no_traps_set = "NULL"; }
 
         if (splitargs[16].Length == 0) { depot = "'0'"; no_of_depot = "NULL"; }
         if (splitargs[16] == "0") { depot = "'0'"; }
 
         string sql_ver_combat = "INSERT INTO ver_combat (combat_seq_no, insp_seq_no, combat_type_id, amount, depot, no_of_depot, type_trap, no_traps_set, " +
-                                "comments, created, created_by) VALUES (" + combat_seq_no + ", " + insp_seq_no + ", " + trap_type + ", " + amount + ", " + depot + ", " + no_of_depot + ", " + combat_type_id +
-                                ", " + combat_amount + ", " + no_traps_set + ", " + created + ", " + created_by + ")";
+                                "comments, created, created_by) VALUES (" + combat_seq_no + ", " + insp_seq_no + ", " + combat_type_id + ", " + amount + ", " + depot + ", " + no_of_depot + ", " + type_trap +
+                                ", " + no_traps_set + ", " + combat_comments + ", " + created + ", " + created_by + ")";
 
 
         string exam_type_id = "'" + splitargs[10] + "'";
@@ -857,8 +854,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         splitargs = Session["campaignListArguments2"].ToString().Split('\t');
         string sql = GetSql_select_adresse(splitargs[0], splitargs[1], splitargs[2], splitargs[3], splitargs[4], splitargs[5], splitargs[6], splitargs[7], splitargs[8], false);
         string sqlTotalCount = GetSql_select_adresse(splitargs[0], splitargs[1], splitargs[2], splitargs[3], splitargs[4], splitargs[5], splitargs[6], splitargs[7], splitargs[8], true);
-        string result = CreateList(sql, CreateHeader_Default(splitargs[0]), CreateHeader_Default_Export(), RecordMethod.Default, sqlTotalCount);
-        return result;
+        return CreateList(sql, CreateHeader_Default(splitargs[0]), CreateHeader_Default_Export(), RecordMethod.Default, sqlTotalCount);
     }
 
     private string CreateSewerDefectReceipt(string insp_seq_no)
@@ -884,8 +880,8 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
     private bool SendMail(string from, string to, string subject, string body)
     {
         byte[] byteArray = System.Text.Encoding.ASCII.GetBytes(body);
-        string fetchString = System.Text.Encoding.ASCII.GetString(byteArray);
-        string md5Hash = GetMd5Hash(from + to + subject + fetchString);
+        string bodyString = System.Text.Encoding.ASCII.GetString(byteArray);
+        string md5Hash = GetMd5Hash(from + to + subject + bodyString);
 
         if (useWsSubstitude) {
             if (wsSubstitute.SendMail(from, to, subject, byteArray, md5Hash, Server.MapPath("Config"))) { return true; }
