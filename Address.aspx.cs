@@ -247,7 +247,6 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
         object[] values = GetDataFromService(sql, GetMd5Hash(sql)).Tables[0].Rows[0].ItemArray;
         string reportDate = values[0].ToString();
         string maxDays = values[1].ToString();
-        maxDaysToReopenReport = 0;
         int.TryParse(maxDays, out maxDaysToReopenReport);
         if (maxDaysToReopenReport < 0 || maxDaysToReopenReport > 90) {
             maxDaysToReopenReport = 0;
@@ -275,7 +274,6 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
         };
         string allSql = string.Concat(sql);
         DataSet dataSet = GetMultipleDataFromService(sql, GetMd5Hash(allSql));
-        reportEx = null;
         return validateReport.IsReportValid_Address(dataSet, out reportEx);
     }
     
@@ -398,8 +396,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
     ///PopulateDropDownList method.
     ///</summary>
     private void PopulateDropDownList(global::System.Web.UI.WebControls.DropDownList dropDownList, string sql, bool includeEmpty) {
-        string hash = GetMd5Hash(sql);
-        DataSet dataSet = GetDataFromService(sql, hash);
+        DataSet dataSet = GetDataFromService(sql, GetMd5Hash(sql));
         if (includeEmpty) {
             dropDownList.Items.Add(new ListItem("", ""));
         }
@@ -522,7 +519,6 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
     ///GetCallbackResult method.
     ///</summary>
     string global::System.Web.UI.ICallbackEventHandler.GetCallbackResult() {
-        string result = "Error in callback";
         if (_eventArgument.StartsWith("GetSite:")) {
             return GetSite(true);
         }
@@ -568,7 +564,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
         if (_eventArgument.StartsWith("GetReopenReport:")) {
             return GetReopenReport();
         }
-        return result;
+        return "Error in callback";
     }
     
     /// <summary>
@@ -818,7 +814,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
                     return "INFORMATION:\nDu forsøger at redigere en anmeldelse der er afsluttet.\nDet er ikke tilladt at redigere i afsluttede anmeldelser, da de er indberettet til den fællesoffentlige rottedatabase.";
                 }
                 if (reportClosed && values[5] == "0") {
-                    int maxDaysToReopenReport = 0;
+                    int maxDaysToReopenReport;
                     if (!IsReportReopenAllowed(Session["report_seq_no"].ToString(), out maxDaysToReopenReport)) {
                         if (maxDaysToReopenReport == 0) {
                             return "INFORMATION:\nDet er ikke tilladt at genåbne en afsluttet anmeldelse.";
@@ -1228,7 +1224,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
     ///GetReopenReport method.
     ///</summary>
     private string GetReopenReport() {
-        int maxDaysToReopenReport = 0;
+        int maxDaysToReopenReport;
         if (!IsReportReopenAllowed(Session["report_seq_no"].ToString(), out maxDaysToReopenReport)) {
             if (maxDaysToReopenReport == 0) {
                 return "INFORMATION:\nDet er ikke tilladt at genåbne en afsluttet anmeldelse.";
@@ -1446,8 +1442,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
     ///SendSewerDefectReceipt method.
     ///</summary>
     private bool SendSewerDefectReceipt(string insp_seq_no) {
-        string receipt = CreateSewerDefectReceipt(insp_seq_no);
-        return SendSewerDefectMail(receipt);
+        return SendSewerDefectMail(CreateSewerDefectReceipt(insp_seq_no));
     }
     
     /// <summary>
@@ -1490,8 +1485,7 @@ public partial class Address : global::System.Web.UI.Page, global::System.Web.UI
     ///SendEnforceWantedReceipt method.
     ///</summary>
     private bool SendEnforceWantedReceipt(string insp_seq_no) {
-        string receipt = CreateEnforceWantedReceipt(insp_seq_no);
-        return SendEnforceWantedMail(receipt);
+        return SendEnforceWantedMail(CreateEnforceWantedReceipt(insp_seq_no));
     }
 }
 

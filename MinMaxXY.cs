@@ -46,7 +46,6 @@ public class MinMaxXY
         this.eastingMax += bufferZone;
         this.nortingMin -= bufferZone;
         this.nortingMax += bufferZone;
-        double[] bboxTemp = { this.eastingMin, this.eastingMax, this.nortingMin, this.nortingMax };
-        return bboxTemp;
+        return new double[] { this.eastingMin, this.eastingMax, this.nortingMin, this.nortingMax };
     }
 }

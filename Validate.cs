@@ -427,8 +427,8 @@ public class ValidateReport
         // The last executed inspection must be rat-free
         if (dataTableInspec.Rows.Count > 0)
         {
-            DataRow lastIndexInspec = dataTableInspec.Rows[dataTableInspec.Rows.Count - 1];
-            if (lastIndexInspec.ItemArray[11].ToString() == "1")
+            DataRow lastInspec = dataTableInspec.Rows[dataTableInspec.Rows.Count - 1];
+            if (lastInspec.ItemArray[11].ToString() == "1")
             {
                 reportExMsg.Append("\n* Befængt i det sidst udførte besøg står ikke til \"rottefri\".");
             }
