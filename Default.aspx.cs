@@ -18,11 +18,11 @@ public partial class _Default : System.Web.UI.Page, System.Web.SessionState.IReq
 
 	private static string GetMd5Hash(string input)
 	{
-		// Create a new instance compute hash hash
+		// Create a new instance of the MD5 object
 		MD5 md5 = System.Security.Cryptography.MD5.Create();
 		// Compute hash from the bytes of the input string
 		byte[] data = md5.ComputeHash(Encoding.ASCII.GetBytes(input + secret));
-		// Create a new Stringuilder to collect the bytes and create a string 
+		// Create a new StringBuilder to collect the bytes and create a string 
 		StringBuilder sBuilder = new StringBuilder();
 
 		// Loop through each byte of the hashed data, format each one as a hexadecimal string.
@@ -213,10 +213,10 @@ public partial class _Default : System.Web.UI.Page, System.Web.SessionState.IReq
 		}
 		catch { /* ignore error */ }
 
-		int n1 = GetVersionAsInt(neededVersion);
-		int n2 = GetVersionAsInt(ws_used_version);
+		int needed_version_no = GetVersionAsInt(neededVersion);
+		int used_version_no = GetVersionAsInt(ws_used_version);
 
-		if (n2 < n1)
+		if (used_version_no < needed_version_no)
 		{
 			div_error.InnerHtml = "ERROR:<br />" +
 				"Web service versionen er forældet!<br />" +
@@ -252,23 +252,23 @@ public partial class _Default : System.Web.UI.Page, System.Web.SessionState.IReq
 	private bool IsCurrentDBVersionSufficient(string currentDBVersion, string requiredDBVersion)
 	{
 		// Check required database version
-		int[] vers1 = GetDBVersionAsIntArray(requiredDBVersion);
+		int[] requiredVers = GetDBVersionAsIntArray(requiredDBVersion);
 		// Check current database version
-		int[] vers2 = GetDBVersionAsIntArray(currentDBVersion);
+		int[] currentVers = GetDBVersionAsIntArray(currentDBVersion);
 
 		// Loop from most significant part (at start) to least significant part
 		for (int i = 0; i < 4; i++)
 		{
-			if (vers1[i] != vers2[i])
+			if (requiredVers[i] != currentVers[i])
 			{
 				// If the both values are NOT equal!
 				// Which is highest?
-				if (vers1[i] > vers2[i])
+				if (requiredVers[i] > currentVers[i])
 				{
 					// If the current versionnumber insufficient
 					return false;
 				}
-				else if (vers1[i] < vers2[i])
+				else if (requiredVers[i] < currentVers[i])
 				{
 					// If the current versionnumber sufficient
 					return true;
@@ -456,14 +456,14 @@ public partial class _Default : System.Web.UI.Page, System.Web.SessionState.IReq
 		string sql = "SELECT settings_value FROM web_settings WHERE module_code = 'ROTTER' AND settings_code = '12'";
 		DataSet result_data = GetDataFromService(sql, GetMd5Hash(sql));
 		string result = result_data.Tables[0].Rows[0].ItemArray[0].ToString();
-		int testInt = 0;
+		int mapSizeProcent = 0;
 
-		if (int.TryParse(result, out testInt) == false)
+		if (int.TryParse(result, out mapSizeProcent) == false)
 		{
 			return "40";
 		}
 
-		if (testInt < 20 || testInt > 90)
+		if (mapSizeProcent < 20 || mapSizeProcent > 90)
 		{
 			return "40";
 		}
