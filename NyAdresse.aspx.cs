@@ -25,8 +25,6 @@ public partial class NyAdresse : System.Web.UI.Page, ICallbackEventHandler {
     }
 
     String ICallbackEventHandler.GetCallbackResult() {
-        String rc = "Error in callback";
-
         if (_eventArgument.StartsWith("CallBackTest:")) {
             return CallBackTest();
         }
@@ -35,7 +33,7 @@ public partial class NyAdresse : System.Web.UI.Page, ICallbackEventHandler {
             return OpretSite("TW");
         }
 
-        return rc;
+        return "Error in callback";
     }
 
     #endregion
@@ -151,7 +149,7 @@ public partial class NyAdresse : System.Web.UI.Page, ICallbackEventHandler {
     }
 
     private string[] GetAddressInfo() {
-        // Frems›g information om adresse:
+        // Fremsøg information om adresse:
         string road_code, house_no_1, house_no_2, sql;
 
         DataSet ds;
@@ -184,7 +182,7 @@ public partial class NyAdresse : System.Web.UI.Page, ICallbackEventHandler {
     }
 
     private int Create_x_site_land_seq_no() {
-        // Hent nÌste nummer fra "x_site_land_register":
+        // Hent næste nummer fra "x_site_land_register":
         string seqNo;
 
         try
@@ -200,7 +198,7 @@ public partial class NyAdresse : System.Web.UI.Page, ICallbackEventHandler {
     }
 
     private int Create_site_seq_no() {
-        // Hent nÌste nummer fra "site":
+        // Hent næste nummer fra "site":
         string seqNo;
 
         try
@@ -238,7 +236,7 @@ public partial class NyAdresse : System.Web.UI.Page, ICallbackEventHandler {
             house_no_2 = "'" + SqlText(a_house_no_2) + "'";
         }
 
-        // Hvis "postal_codes_id" er undefineret, sŒ brug "0000":
+        // Hvis "postal_codes_id" er undefineret, så brug "0000":
         if (a_postal_codes_id.Length == 0) {
             postal_codes_id = "'0000'";
         }
@@ -254,9 +252,7 @@ public partial class NyAdresse : System.Web.UI.Page, ICallbackEventHandler {
 
     private string GetSql_RatDistrict(string a_road_code, int house_no_1) {
         string road_code = SqlText(a_road_code);
-        string sql_RatDistrict = "(SELECT TOP 1 rat_district_road_code.rat_district_code FROM rat_district_road_code, rat_district WHERE ( rat_district_road_code.rat_district_code = rat_district.code ) AND ( rat_district_road_code.road_code = '" + road_code + "' ) AND ( " + house_no_1 + " >= rat_district_road_code.house_no_from ) AND ( ( " + house_no_1 + " <= rat_district_road_code.house_no_to OR rat_district_road_code.house_no_to IS NULL ) ) AND ( (rat_district_road_code.house_no_from % 2 = 0 AND " + house_no_1 + " % 2 = 0) OR (rat_district_road_code.house_no_from % 2 <> 0 AND " + house_no_1 + " % 2 <> 0) OR ((rat_district_road_code.house_no_from % 2 <> 0 AND " + house_no_1 + " % 2 = 0) AND NOT EXISTS (SELECT 'x' FROM rat_district_road_code c WHERE c.road_code = '" + road_code + "' AND c.house_no_from % 2 = 0) ) ) )";
-
-        return sql_RatDistrict;
+        return "(SELECT TOP 1 rat_district_road_code.rat_district_code FROM rat_district_road_code, rat_district WHERE ( rat_district_road_code.rat_district_code = rat_district.code ) AND ( rat_district_road_code.road_code = '" + road_code + "' ) AND ( " + house_no_1 + " >= rat_district_road_code.house_no_from ) AND ( ( " + house_no_1 + " <= rat_district_road_code.house_no_to OR rat_district_road_code.house_no_to IS NULL ) ) AND ( (rat_district_road_code.house_no_from % 2 = 0 AND " + house_no_1 + " % 2 = 0) OR (rat_district_road_code.house_no_from % 2 <> 0 AND " + house_no_1 + " % 2 <> 0) OR ((rat_district_road_code.house_no_from % 2 <> 0 AND " + house_no_1 + " % 2 = 0) AND NOT EXISTS (SELECT 'x' FROM rat_district_road_code c WHERE c.road_code = '" + road_code + "' AND c.house_no_from % 2 = 0) ) ) )";
     }
 
     private bool Insert_rat_site_record(int a_site_seq_no, string a_bbr_zone, string a_bbr_use, string a_bbr_drain, string a_road_code, int house_no_1) {
