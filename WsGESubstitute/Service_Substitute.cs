@@ -113,11 +113,11 @@ namespace WsGESubstitute
         /// </summary>
         public string[] GetMultipleSeq_no(string[] tablesName, string hash)
         {
-            string[] seqNos = new string[Math.Max(tablesName.Length, 1)];
-            seqNos[0] = "ERROR";
+            string[] failure = new string[Math.Max(tablesName.Length, 1)];
+            failure[0] = "ERROR";
             if (!IsHashOK(string.Concat(tablesName), hash))
             {
-                return seqNos;
+                return failure;
             }
             try
             {
@@ -130,7 +130,7 @@ namespace WsGESubstitute
                         DbCommand update = CreateCommand(connection, transaction, "UPDATE increment SET last_used = last_used + 1 WHERE table_name = @table_name", tablesName[i]);
                         if (update.ExecuteNonQuery() != 1)
                         {
-                            return seqNos;
+                            return failure;
                         }
                         DbCommand select = CreateCommand(connection, transaction, "SELECT last_used FROM increment WHERE table_name = @table_name", tablesName[i]);
                         numbers[i] = Convert.ToString(select.ExecuteScalar());
@@ -141,7 +141,7 @@ namespace WsGESubstitute
             }
             catch
             {
-                return seqNos;
+                return failure;
             }
         }
 
