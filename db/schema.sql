@@ -1,5 +1,5 @@
--- schema.sql: the tables and columns that the first commit's T-SQL names (2f0ba24),
--- in the plainest form SQLite 3 takes. See notes/sql-inventory.md, section 1.
+-- schema.sql: the tables and columns that the pages' T-SQL names, in the plainest form
+-- SQLite 3 takes.
 --
 -- Conventions
 --   * Every TEXT column is COLLATE NOCASE, so text compares case-insensitively as on

@@ -1,5 +1,5 @@
 -- seed.sql: the rows that the start-up checks and the pages read before any user data
--- exists (notes/sql-inventory.md, section 2), and one login user.
+-- exists, and one login user.
 -- Run after schema.sql.
 --
 -- Deliberately absent:
