@@ -78,7 +78,6 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         string camp_seq_no = GetSeqNoFromService("rat_campaign", GetMd5Hash("rat_campaign"));
         Session["camp_seq_no"] = camp_seq_no; // bruges i kvik tilsyn, hvis dette blev valgt fra starten.
 
-        string site_seq_no = a_site_seq_no;
         string visit_date = "'" + a_visit_date + "'";
         string init = "'" + a_init + "'";
         string visit_outcome = "'" + a_visit_outcome + "'";
@@ -86,13 +85,11 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         string created = "'" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'";
         string created_by = "'WEB'";
         return "INSERT INTO rat_campaign(camp_seq_no, site_seq_no, visit_date, init, visit_outcome, comments, created, created_by) VALUES( " +
-               camp_seq_no + ", " + site_seq_no + ", " + visit_date + ", " + init + ", " + visit_outcome + ", " + comments + ", " + created + ", " + created_by + ")";
+               camp_seq_no + ", " + a_site_seq_no + ", " + visit_date + ", " + init + ", " + visit_outcome + ", " + comments + ", " + created + ", " + created_by + ")";
     }
 
     private string GetSql_insert_rat_campaign(string a_camp_seq_no, string a_site_seq_no, string a_visit_date, string a_init, string a_visit_outcome, string a_comments)
     {
-        string camp_seq_no = a_camp_seq_no;
-        string site_seq_no = a_site_seq_no;
         string visit_date = "'" + a_visit_date + "'";
         string init = "'" + a_init + "'";
         string visit_outcome = "'" + a_visit_outcome + "'";
@@ -100,7 +97,7 @@ public partial class Kampagne2 : System.Web.UI.Page, System.Web.UI.ICallbackEven
         string created = "'" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'";
         string created_by = "'WEB'";
         return "INSERT INTO rat_campaign(camp_seq_no, site_seq_no, visit_date, init, visit_outcome, comments, created, created_by) VALUES( " +
-               camp_seq_no + ", " + site_seq_no + ", " + visit_date + ", " + init + ", " + visit_outcome + ", " + comments + ", " + created + ", " + created_by + ")";
+               a_camp_seq_no + ", " + a_site_seq_no + ", " + visit_date + ", " + init + ", " + visit_outcome + ", " + comments + ", " + created + ", " + created_by + ")";
     }
 
     private string GetSql_select_sewerDefect(string insp_seq_no)
